@@ -1,0 +1,19 @@
+using SQLite4Unity3d;
+using UnityEngine;
+
+public class Person {
+
+    /// <summary>
+    /// SQLite assigns Id on insert as the auto-incremented primary key.
+    /// </summary>
+    [PrimaryKey, AutoIncrement]
+    public int Id { get; set; }
+    public string Name { get; set; }
+    public string Surname { get; set; }
+    public int Age { get; set; }
+
+    public override string ToString()
+    {
+        return string.Format("[Person: Id={0}, Name={1},  Surname={2}, Age={3}]", Id, Name, Surname, Age);
+    }
+}
