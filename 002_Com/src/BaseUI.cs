@@ -84,4 +84,17 @@ public enum TypeUI
     /// 可以对其他结果操作但要关闭其他界面
     /// </summary>
     ForceCloseOther,
+    StartUI,
+    FirstLoginUI,
+    LoginUI,
+    SelectModeUI,
+    SelectYiLiuModeUI,
+    HintUI,
+    MainUI,
+    LoadingUI,
+    TechnologyLearningUI,
+    /// <summary>
+    /// 空界面，与None同值
+    /// </summary>
+    NULL = None,
 }

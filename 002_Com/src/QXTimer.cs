@@ -4,6 +4,11 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
+/// 计时器回调，返回true时计时器结束（isContinue为false时）
+/// </summary>
+public delegate bool TimeoutDelegate(params object[] args);
+
+/// <summary>
 /// Bookkeeping for one registered timer; times are in Time.time seconds.
 /// </summary>
 class XTimerInfo
@@ -97,7 +102,7 @@ public class QXTimer : MonoBehaviour
         }
         mDeleteList.Clear();
     }
-    public int Register( float timeout, TimeoutDelegate callback,bool isContinue, params object[] param)
+    public int Register( float timeout, TimeoutDelegate callback,bool isContinue = false, params object[] param)
     {
         var info = new XTimerInfo();
         // Ids start at 1 and only grow, so an id is never handed out twice.

@@ -75,7 +75,7 @@ public class UIMgr {
     /// <summary>
     /// 打开新的界面
     /// </summary>
-    public BaseUI OpenUI(TypeUI typeUi, UIArgs uiArgs) {
+    public BaseUI OpenUI(TypeUI typeUi, UIArgs uiArgs = null) {
         if (typeUi == TypeUI.NULL) {
             return null;
         }

@@ -55,7 +55,6 @@ namespace JALSAVO.WinFormNews
             // The flag and the event are set only after Open has returned without throwing.
             Communication.Instance.ConnectSqlServer = true;
             GlobalEvent.DispatchEvent("SqlConnectSuccess", new object[0]);
-            thread.Abort();
         }
 
         /// <summary>

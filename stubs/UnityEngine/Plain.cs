@@ -1,0 +1,220 @@
+// Stand-in for Unity's rendering, physics bodies, audio, animation, camera and immediate-mode GUI:
+// plain objects that keep the values they are given and draw, play or simulate nothing.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Shader : Object
+    {
+        public static Shader Find(string name) => new Shader { name = name };
+    }
+
+    public class Material : Object
+    {
+        [SerializeField] Color m_Color = Color.white;
+        public Shader shader;
+        public Material(Shader shader) { this.shader = shader; name = shader ? shader.name : "Material"; }
+        public Material(Material source) { shader = source.shader; m_Color = source.m_Color; name = source.name; }
+        Material() { }
+        public Color color { get => m_Color; set => m_Color = value; }
+        public Texture mainTexture { get; set; }
+        public bool SetPass(int pass) => true;
+        public void SetColor(string prop, Color c) { if (prop == "_Color") m_Color = c; }
+        public Color GetColor(string prop) => m_Color;
+    }
+
+    public class Texture : Object { public int width, height; }
+    public class Texture2D : Texture
+    {
+        public Texture2D() { }
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+    }
+
+    public class Sprite : Object
+    {
+        public Rect rect { get; set; } = new Rect(0, 0, 100, 100);
+        public Texture2D texture { get; set; }
+    }
+
+    public class Mesh : Object
+    {
+        public Vector3[] vertices = new Vector3[0];
+        public int[] triangles = new int[0];
+        public string nameOfMesh => name;
+    }
+
+    public class MeshFilter : Component
+    {
+        [SerializeField] Mesh m_Mesh;
+        public Mesh mesh { get => m_Mesh; set => m_Mesh = value; }
+        public Mesh sharedMesh { get => m_Mesh; set => m_Mesh = value; }
+    }
+
+    public class Renderer : Component
+    {
+        [SerializeField] Material[] m_Materials = { new Material((Shader)null) };
+        public bool enabled = true;
+        public Material material { get => m_Materials.Length > 0 ? m_Materials[0] : null; set { if (m_Materials.Length == 0) m_Materials = new Material[1]; m_Materials[0] = value; } }
+        public Material sharedMaterial { get => material; set => material = value; }
+        public Material[] materials { get => (Material[])m_Materials.Clone(); set => m_Materials = (Material[])value.Clone(); }
+        public Material[] sharedMaterials { get => materials; set => materials = value; }
+    }
+    public class MeshRenderer : Renderer { }
+    public class SkinnedMeshRenderer : Renderer { }
+
+    public class Collider : Component
+    {
+        public bool enabled = true;
+        public bool isTrigger;
+    }
+    public class BoxCollider : Collider
+    {
+        public Vector3 center, size = Vector3.one;
+    }
+    public class MeshCollider : Collider { }
+
+    /// <summary>Moves by what it is asked, without collisions.</summary>
+    public class CharacterController : Collider
+    {
+        public bool isGrounded => true;
+        public bool SimpleMove(Vector3 speed)
+        {
+            transform.position += new Vector3(speed.x, 0, speed.z) * Time.deltaTime;
+            return true;
+        }
+        public void Move(Vector3 motion) => transform.position += motion;
+    }
+
+    public class Camera : Behaviour
+    {
+        public float nearClipPlane = 0.3f, farClipPlane = 1000f, fieldOfView = 60f, orthographicSize = 5f, depth;
+        public bool orthographic;
+        public static Camera main
+        {
+            get
+            {
+                foreach (var g in Engine.LiveObjects())
+                    if (g.activeInHierarchy && g.tag == "MainCamera" && g.GetComponent<Camera>() is Camera c && c.enabled) return c;
+                return null;
+            }
+        }
+        public Ray ScreenPointToRay(Vector3 p) => new Ray(transform.position, transform.forward);
+        public Vector3 ScreenToWorldPoint(Vector3 p) => transform.position + transform.rotation * new Vector3(p.x - Screen.width / 2f, p.y - Screen.height / 2f, p.z);
+        public Vector3 WorldToScreenPoint(Vector3 p)
+        {
+            var l = Quaternion.Inverse(transform.rotation) * (p - transform.position);
+            return new Vector3(l.x + Screen.width / 2f, l.y + Screen.height / 2f, l.z);
+        }
+        public Vector3 ViewportToWorldPoint(Vector3 p) => ScreenToWorldPoint(new Vector3(p.x * Screen.width, p.y * Screen.height, p.z));
+    }
+
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    public class Canvas : Behaviour
+    {
+        public RenderMode renderMode;
+        public Camera worldCamera;
+        public int sortingOrder;
+    }
+
+    public class Light : Behaviour { public float intensity = 1; public Color color = Color.white; }
+
+    public static class RenderSettings
+    {
+        public static Material skybox { get; set; }
+    }
+
+    public class AnimationClip : Object
+    {
+        public float length = 1;
+    }
+
+    public class AnimationState
+    {
+        public string name;
+        public AnimationClip clip;
+        public float time, speed = 1;
+        public float length => clip != null ? clip.length : 1;
+        public bool enabled;
+    }
+
+    /// <summary>Legacy animation: keeps its clips and states; Play marks it playing, nothing moves.</summary>
+    public class Animation : Behaviour, System.Collections.IEnumerable
+    {
+        [SerializeField] AnimationClip m_Clip;
+        readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+        public bool playAutomatically = true;
+        public AnimationClip clip { get => m_Clip; set => m_Clip = value; }
+        public bool isPlaying { get; private set; }
+        public AnimationState this[string name]
+        {
+            get
+            {
+                if (!states.TryGetValue(name, out var s)) states[name] = s = new AnimationState { name = name, clip = m_Clip != null && m_Clip.name == name ? m_Clip : new AnimationClip { name = name } };
+                return s;
+            }
+        }
+        public bool Play() { isPlaying = clip != null; return isPlaying; }
+        public bool Play(string name) { var s = this[name]; s.enabled = true; isPlaying = true; return true; }
+        public void Stop() { isPlaying = false; }
+        public void AddClip(AnimationClip c, string name) { states[name] = new AnimationState { name = name, clip = c }; }
+        public System.Collections.IEnumerator GetEnumerator() => states.Values.GetEnumerator();
+    }
+
+    /// <summary>Keeps its parameters; there is no state machine.</summary>
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        public float speed = 1;
+        public void SetBool(string name, bool value) => parameters[name] = value;
+        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
+        public void SetFloat(string name, float value) => parameters[name] = value;
+        public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0;
+        public void SetInteger(string name, int value) => parameters[name] = value;
+        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
+        public void SetTrigger(string name) => parameters[name] = true;
+        public void Play(string stateName) => parameters["state"] = stateName;
+    }
+
+    public class AudioClip : Object { public float length = 1; }
+
+    /// <summary>Keeps its clip, time and playing flag; no sound is made.</summary>
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float time, volume = 1;
+        public bool loop, playOnAwake = true, mute;
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = clip != null; }
+        public void Stop() { isPlaying = false; time = 0; }
+        public void Pause() { isPlaying = false; }
+        public void PlayOneShot(AudioClip c) { }
+    }
+
+    public static class GL
+    {
+        public const int LINES = 1, TRIANGLES = 4, QUADS = 7;
+        public static void Begin(int mode) { }
+        public static void End() { }
+        public static void Vertex3(float x, float y, float z) { }
+        public static void Vertex(Vector3 v) { }
+        public static void Color(Color c) { }
+        public static void LoadOrtho() { }
+        public static void PushMatrix() { }
+        public static void PopMatrix() { }
+    }
+
+    public sealed class GUILayoutOption { }
+    public static class GUI
+    {
+        public static void Label(Rect position, string text) { }
+        public static bool Button(Rect position, string text) => false;
+    }
+    public static class GUILayout
+    {
+        public static bool Button(string text, params GUILayoutOption[] options) => false;
+        public static void Label(string text, params GUILayoutOption[] options) { }
+        public static GUILayoutOption Width(float w) => new GUILayoutOption();
+        public static GUILayoutOption Height(float h) => new GUILayoutOption();
+    }
+}
