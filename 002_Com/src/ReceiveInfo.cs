@@ -62,6 +62,13 @@ public class ReceiveInfo : MonoBehaviour
 
     bool isFirst = true;
 
+    /// <summary>
+    /// 司钻台Modbus地址
+    /// </summary>
+    public string ip = "127.0.0.1";
+    public int port = 502;
+    ModbusTcp.Master MBmaster;
+
     private void Awake()
     {
         instance = this;
@@ -86,18 +93,27 @@ public class ReceiveInfo : MonoBehaviour
 
     void Start()
     {
+        ConnectTCP();
     }
 
     public void ReConnect()
     {
+        CloseTcp();
+        ConnectTCP();
     }
 
     public void ConnectTCP()
     {
+        MBmaster = new ModbusTcp.Master(ip, (ushort)port);
+        MBmaster.OnResponseData += MBmaster_OnResponseData;
+        MBmaster.OnException += MBmaster_OnException;
+        isConnect = true;
     }
 
     private void CloseTcp()
     {
+        isConnect = false;
+        MBmaster.Dispose();
     }
 
     private void MBmaster_OnResponseData(ushort id, byte function, byte[] values)
@@ -185,7 +201,10 @@ public class ReceiveInfo : MonoBehaviour
 
     private void Update()
     {
-
+        if (isConnect)
+        {
+            ReadDataToUnity();
+        }
     }
 
     //获取25个寄存器，11种开关状态，14个实时数据，
@@ -441,7 +460,7 @@ public class ReceiveInfo : MonoBehaviour
     private bool isConnect;
     private void eRR_send(byte[] Rbyte)
     {
-
+        MBmaster.WriteSingleRegister(6, 1, 0x32, Rbyte);
     }// END_eRR_send()
 
     private byte[] RelayByte = new byte[2];
@@ -597,6 +616,7 @@ public class ReceiveInfo : MonoBehaviour
         str += "\r\n";
         str += regAddress.ToString();
         str += "发送\r\n";
+        MBmaster.ReadHoldingRegister(func, (byte)SlaveID, regAddress, count);
     }
     #endregion
 
