@@ -640,10 +640,12 @@ namespace UnityEngine
         // ---------------------------------------------------------------- values for the host's `set`
 
         /// <summary>Turns the host's text into a value of the given type: numbers, bools (on/off),
-        /// enums, vectors and colours ("x,y,z"), objects by path, arrays and lists split on ';'.</summary>
+        /// enums, vectors and colours ("x,y,z"), objects by path, arrays and lists split on ';'; a number
+        /// given for an `object` is a float, Unity's number.</summary>
         public static object Parse(string text, Type type)
         {
             if (type == typeof(string)) return text;
+            if (type == typeof(object)) return float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : (object)text;
             if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
             {
                 var et = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
