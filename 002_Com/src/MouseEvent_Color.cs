@@ -32,7 +32,7 @@ public class MouseEvent_Color : MonoBehaviour {
                 metc[i].transform.GetComponent<Renderer>().material.color = metc[i].GetComponent<MouseEvent_Color>().CubeColor;         //  将颜色赋给父物体的Renderer颜色
             }
 
-            foreach (Transform go in metc[i].transform) {                                                                               //  遍历父物体所有的子物体.每一个 Transform 分别是父物体的每个子物体。
+            foreach (Transform go in metc[i].gas) {                                                                               //  遍历父物体所有的子物体.每一个 Transform 分别是父物体的每个子物体。
                 // 子物体有 Renderer 组件时；
                 if (go.GetComponent<Renderer>()) {
                     go.GetComponent<Renderer>().material.color = metc[i].GetComponent<MouseEvent_Color>().CubeColor;                //  把父物体的颜色赋给子物体的颜色。

@@ -79,6 +79,7 @@ public static class Host
             case "point": Engine.Pointed = a.Count > 1 ? Find(a[1]) : null; break;
             case "add": Add(a[1], a[2]); break;
             case "set": Set(Find(a[1]), a[2], Rest(3)); break;
+            case "get": Console.WriteLine(Get(Find(a[1]), a[2])); break;
             case "call": Call(Find(a[1]), a[2], a.Skip(3).ToArray()); break;
             case "active": Find(a[1]).SetActive(a[2] == "on"); break;
             case "tree": Tree(a.Count > 1 ? new[] { Find(a[1]) } : Engine.Roots()); break;
@@ -141,6 +142,20 @@ public static class Host
         else if (m is PropertyInfo p) p.SetValue(obj, Engine.Parse(value, p.PropertyType));
     }
 
+    /// <summary>A field or property (a.b for a member's member): objects by name, lists joined with ';'.</summary>
+    static object Get(GameObject go, string target)
+    {
+        var names = target.Split('.');
+        object v = (object)Comp(go, names[0]) ?? go;
+        foreach (var n in names.Skip(1))
+        {
+            var m = Member(v.GetType(), n);
+            v = m is FieldInfo f ? f.GetValue(f.IsStatic ? null : v) : ((PropertyInfo)m).GetValue(v);
+        }
+        string Show(object x) => x is UnityEngine.Object o ? (o ? o.name : "null") : x?.ToString() ?? "null";
+        return v is System.Collections.IEnumerable e && !(v is string) ? string.Join(";", e.Cast<object>().Select(Show)) : Show(v);
+    }
+
     static void Call(GameObject go, string target, string[] args)
     {
         var dot = target.LastIndexOf('.');
@@ -164,7 +179,7 @@ public static class Host
             Engine.SendMessage(go, message, arg.GetComponent<Collider>());
             return;
         }
-        if (message.StartsWith("OnMouse") || message.StartsWith("OnApplication"))
+        if (message.StartsWith("OnMouse") || message.StartsWith("OnApplication") || message == "Reset")
         {
             Engine.SendMessage(go, message, message.StartsWith("OnApplication") ? (object)true : null);
             return;
