@@ -142,12 +142,18 @@ public static class Host
         else if (m is PropertyInfo p) p.SetValue(obj, Engine.Parse(value, p.PropertyType));
     }
 
+    /// <summary>A field or property (a.b for a member's member): objects by name, lists joined with ';'.</summary>
     static object Get(GameObject go, string target)
     {
-        var dot = target.LastIndexOf('.');
-        object obj = (object)Comp(go, target.Substring(0, dot)) ?? go;
-        var m = Member(obj.GetType(), target.Substring(dot + 1));
-        return m is FieldInfo f ? f.GetValue(f.IsStatic ? null : obj) : ((PropertyInfo)m).GetValue(obj);
+        var names = target.Split('.');
+        object v = (object)Comp(go, names[0]) ?? go;
+        foreach (var n in names.Skip(1))
+        {
+            var m = Member(v.GetType(), n);
+            v = m is FieldInfo f ? f.GetValue(f.IsStatic ? null : v) : ((PropertyInfo)m).GetValue(v);
+        }
+        string Show(object x) => x is UnityEngine.Object o ? (o ? o.name : "null") : x?.ToString() ?? "null";
+        return v is System.Collections.IEnumerable e && !(v is string) ? string.Join(";", e.Cast<object>().Select(Show)) : Show(v);
     }
 
     static void Call(GameObject go, string target, string[] args)
@@ -173,7 +179,7 @@ public static class Host
             Engine.SendMessage(go, message, arg.GetComponent<Collider>());
             return;
         }
-        if (message.StartsWith("OnMouse") || message.StartsWith("OnApplication"))
+        if (message.StartsWith("OnMouse") || message.StartsWith("OnApplication") || message == "Reset")
         {
             Engine.SendMessage(go, message, message.StartsWith("OnApplication") ? (object)true : null);
             return;

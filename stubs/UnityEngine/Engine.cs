@@ -217,12 +217,27 @@ namespace UnityEngine
             if (typeof(EventSystems.UIBehaviour).IsAssignableFrom(type) || type == typeof(Canvas)) MakeRect(go);
             var c = (Component)Activator.CreateInstance(type, true);
             go.Attach(c);
+            if (c is MonoBehaviour) InitSerialized(c);
             if (c is MonoBehaviour mb && !go.isAsset)
             {
                 behaviours.Add(mb);
                 Sync(mb);
             }
             return c;
+        }
+
+        /// <summary>Unity's serializer gives a new script's empty serialized fields their values:
+        /// "" for strings, empty arrays and lists.</summary>
+        static void InitSerialized(object c)
+        {
+            foreach (var f in SerializedFields(c.GetType()))
+            {
+                var t = f.FieldType;
+                if (f.GetValue(c) != null) continue;
+                if (t == typeof(string)) f.SetValue(c, "");
+                else if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
+            }
         }
 
         /// <summary>UI objects carry a RectTransform in place of their Transform.</summary>
