@@ -92,7 +92,6 @@ public enum TypeUI
     HintUI,
     MainUI,
     LoadingUI,
-    TechnologyLearningUI,
     /// <summary>
     /// 空界面，与None同值
     /// </summary>

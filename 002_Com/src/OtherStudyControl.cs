@@ -26,11 +26,11 @@ public class OtherStudyControl : MonoBehaviour
     }
 
 	/// <summary>
-	/// Returns to TechnologyLearningUI first, then hides both panels.
+	/// Returns to the technology-learning list (SelectModeUI) first, then hides both panels.
 	/// </summary>
 	public void QuitStudy()
 	{
-		UIMgr.GetInstance().OpenUI(TypeUI.TechnologyLearningUI, null);
+		UIMgr.GetInstance().OpenUI(TypeUI.SelectModeUI, null);
         laobao.SetActive(false);
 		xiaofangqicai.SetActive(false);
 	}

@@ -264,7 +264,7 @@ public class SelectModeUI : BaseUI
     private void OnUpClick()
     {
         UIMgr.GetInstance().OpenUI(TypeUI.SelectModeUI);
-        UIMgr.GetInstance().CloseUI(TypeUI.TechnologyLearningUI);
+        UIMgr.GetInstance().CloseUI(TypeUI.SelectModeUI);
     }
 
     private void OpenVideo()
@@ -317,8 +317,9 @@ public class SelectModeUI : BaseUI
     {
         if (msg != null)
         {
-            // Closes TechnologyLearningUI before opening the loading screen for scene msg.
-            UIMgr.GetInstance().CloseUI(TypeUI.TechnologyLearningUI);
+            // Closes this screen (it holds the technology-learning panels) before opening the
+            // loading screen for scene msg.
+            UIMgr.GetInstance().CloseUI(TypeUI.SelectModeUI);
             LoadingArgs largs = new LoadingArgs();
             largs.LoadSceneName = msg;
             UIMgr.GetInstance().OpenUI(TypeUI.LoadingUI, largs);

@@ -86,12 +86,12 @@ public class UIMgr {
             curUI = NewPage(typeUi);
         }
 
-        PushRecylePage(curUI);
-
         if (curUI == null) {
             Debug.LogError(typeUi.ToString() + "类型的界面未被注册");
             return null;
         }
+
+        PushRecylePage(curUI);
 
         // Only the first open loads the prefab and runs InitUI/InitData; later opens just
         // reactivate it and ignore uiArgs.
