@@ -298,6 +298,7 @@ public class SelectModeUI : BaseUI
                 // The file name is assigned while the viewer object may still be inactive. It is
                 // set before activation.
                 SecondSelectBg.Find("PDFViewer").GetComponent<Paroxe.PdfRenderer.PDFViewer>().FileName = msg;
+                SecondSelectBg.gameObject.SetActive(true);
                 SecondSelectBg.Find("PDFViewer").gameObject.SetActive(true);
                 SecondSelectBg.Find("second").gameObject.SetActive(false);
             }
