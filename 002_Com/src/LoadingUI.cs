@@ -57,6 +57,7 @@ public class LoadingUI : BaseUI
                         break;
                     case SelectOperMode.SDAndDCSOperate:
                         UIMgr.GetInstance().CloseUI(TypeUI.LoadingUI, true);
+                        UIMgr.GetInstance().OpenUI(TypeUI.LoginUI);//钻进与DCS：场景加载后连接DCS房间
                         break;
                     case SelectOperMode.EquipmentToLearn:
                         UIMgr.GetInstance().CloseUI(TypeUI.LoadingUI, true);

@@ -76,7 +76,8 @@ public class SelectModeUI : BaseUI
         TechnologyLearningBtn.onClick.AddListener(() => { OnSelectClickEvent(1); });
         SDAndDCSOperateBtn.onClick.AddListener(() => { OnSelectClickEvent(2); });
         EquipmentToLearnBtn.onClick.AddListener(() => { OnSelectClickEvent(3); });
-        OKNextBtn.onClick.AddListener(OnNextOKClick);
+        // 下一步：溢流演练（起钻、下钻、钻进），与本界面同级，返回登录界面
+        OKNextBtn.onClick.AddListener(() => { UIMgr.GetInstance().OpenUI(TypeUI.SelectYiLiuModeUI); UIMgr.GetInstance().CloseUI(TypeUI.SelectModeUI); });
         OKUptBtn.onClick.AddListener(OKUptBtnClick);
 
         //井控设备认知
