@@ -64,6 +64,6 @@ public class HintUI : BaseUI
             yield return new WaitForSeconds(1f);
             timer--;
         }
-        UIMgr.GetInstance().CloseCurUI(true);
+        UIMgr.GetInstance().CloseUI(TypeUI.HintUI, true);
     }
 }
