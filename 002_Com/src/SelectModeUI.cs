@@ -76,7 +76,8 @@ public class SelectModeUI : BaseUI
         TechnologyLearningBtn.onClick.AddListener(() => { OnSelectClickEvent(1); });
         SDAndDCSOperateBtn.onClick.AddListener(() => { OnSelectClickEvent(2); });
         EquipmentToLearnBtn.onClick.AddListener(() => { OnSelectClickEvent(3); });
-        OKNextBtn.onClick.AddListener(OnNextOKClick);
+        // 下一步：溢流演练（起钻、下钻、钻进），与本界面同级，返回登录界面
+        OKNextBtn.onClick.AddListener(() => { UIMgr.GetInstance().OpenUI(TypeUI.SelectYiLiuModeUI); UIMgr.GetInstance().CloseUI(TypeUI.SelectModeUI); });
         OKUptBtn.onClick.AddListener(OKUptBtnClick);
 
         //井控设备认知
@@ -264,7 +265,7 @@ public class SelectModeUI : BaseUI
     private void OnUpClick()
     {
         UIMgr.GetInstance().OpenUI(TypeUI.SelectModeUI);
-        UIMgr.GetInstance().CloseUI(TypeUI.TechnologyLearningUI);
+        UIMgr.GetInstance().CloseUI(TypeUI.SelectModeUI);
     }
 
     private void OpenVideo()
@@ -298,6 +299,7 @@ public class SelectModeUI : BaseUI
                 // The file name is assigned while the viewer object may still be inactive. It is
                 // set before activation.
                 SecondSelectBg.Find("PDFViewer").GetComponent<Paroxe.PdfRenderer.PDFViewer>().FileName = msg;
+                SecondSelectBg.gameObject.SetActive(true);
                 SecondSelectBg.Find("PDFViewer").gameObject.SetActive(true);
                 SecondSelectBg.Find("second").gameObject.SetActive(false);
             }
@@ -317,8 +319,9 @@ public class SelectModeUI : BaseUI
     {
         if (msg != null)
         {
-            // Closes TechnologyLearningUI before opening the loading screen for scene msg.
-            UIMgr.GetInstance().CloseUI(TypeUI.TechnologyLearningUI);
+            // Closes this screen (it holds the technology-learning panels) before opening the
+            // loading screen for scene msg.
+            UIMgr.GetInstance().CloseUI(TypeUI.SelectModeUI);
             LoadingArgs largs = new LoadingArgs();
             largs.LoadSceneName = msg;
             UIMgr.GetInstance().OpenUI(TypeUI.LoadingUI, largs);
