@@ -276,10 +276,14 @@ namespace JALSAVO.UnityTcpClient
             for (int i = 0; i < 200; i++)
             {
                 Thread.Sleep(10);
-                if (pfdControlDataDict.ContainsKey(pfdName))
+                // The reply handler adds the entry before it sets the value, both under this lock.
+                lock (pfdControlDataDict)
                 {
-                    result = GetPFDValue(pfdControlDataDict[pfdName], valueType);
-                    return true;
+                    if (pfdControlDataDict.ContainsKey(pfdName))
+                    {
+                        result = GetPFDValue(pfdControlDataDict[pfdName], valueType);
+                        return true;
+                    }
                 }
             }
             return false;

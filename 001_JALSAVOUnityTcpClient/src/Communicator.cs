@@ -42,6 +42,7 @@ namespace JALSAVO.UnityTcpClient
         {
             udpClient = new UdpClient(5688);
             udpClient.BeginReceive(udpReceiveCallback,udpClient);
+            detector = new UdpClient() { Client = { ReceiveTimeout = 2000 } };
         }
 
         /// <summary>
