@@ -5,8 +5,9 @@
 cd "$(dirname "$0")/../.."
 server=${1:-stubs/DcsServer/bin/Debug/net10.0/DcsServer.dll}
 example=${2:-001_JALSAVOUnityTcpClient/example/bin/Debug/net10.0/example.dll}
-a=dcs$$a b=dcs$$b log=$(mktemp)
+a=dcs$$a b=dcs$$b
 ip netns add $a 2>/dev/null || exit 77
+log=$(mktemp)
 trap 'kill $pid; wait; ip netns del $a; ip netns del $b; rm $log' EXIT
 ip netns add $b
 ip link add $a type veth peer name $b
