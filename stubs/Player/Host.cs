@@ -79,6 +79,8 @@ public static class Host
             case "point": Engine.Pointed = a.Count > 1 ? Find(a[1]) : null; break;
             case "add": Add(a[1], a[2]); break;
             case "set": Set(Find(a[1]), a[2], Rest(3)); break;
+            case "get": Console.WriteLine(Get(Find(a[1]), a[2])); break;
+            case "gui": Engine.GuiPressed = Rest(1); break;
             case "call": Call(Find(a[1]), a[2], a.Skip(3).ToArray()); break;
             case "active": Find(a[1]).SetActive(a[2] == "on"); break;
             case "tree": Tree(a.Count > 1 ? new[] { Find(a[1]) } : Engine.Roots()); break;
@@ -139,6 +141,16 @@ public static class Host
         var m = Member(obj.GetType(), target.Substring(dot + 1));
         if (m is FieldInfo f) f.SetValue(f.IsStatic ? null : obj, Engine.Parse(value, f.FieldType));
         else if (m is PropertyInfo p) p.SetValue(obj, Engine.Parse(value, p.PropertyType));
+    }
+
+    static object Get(GameObject go, string target)
+    {
+        var dot = target.LastIndexOf('.');
+        object obj = (object)Comp(go, target.Substring(0, dot)) ?? go;
+        var m = Member(obj.GetType(), target.Substring(dot + 1));
+        var v = m is FieldInfo f ? f.GetValue(f.IsStatic ? null : obj) : ((PropertyInfo)m).GetValue(obj);
+        string Text(object x) => x is UnityEngine.Object o ? (o ? o.name : "null") : x?.ToString() ?? "null";
+        return v is System.Collections.IEnumerable e && !(v is string) && !(v is Component) ? string.Join(";", e.Cast<object>().Select(Text)) : Text(v);
     }
 
     static void Call(GameObject go, string target, string[] args)

@@ -47,6 +47,8 @@ namespace UnityEngine
         public static GameObject Pointed;
         /// <summary>Folders searched by Resources.Load, in order.</summary>
         public static readonly List<string> ResourceFolders = new List<string>();
+        /// <summary>The label of the IMGUI button the host presses; GUI(Layout).Button returns true for it in the next OnGUI.</summary>
+        public static string GuiPressed;
         /// <summary>Called after a scene load with the new scene's name (the host builds its content).</summary>
         public static Action<string> SceneLoaded;
 
@@ -96,6 +98,7 @@ namespace UnityEngine
             RunCoroutines();
             Broadcast("LateUpdate");
             Broadcast("OnGUI");
+            GuiPressed = null;
             foreach (var mb in Running().Where(b => b.GetComponent<Camera>() != null)) Call(mb, "OnPostRender");
             Flush();
             Input.EndFrame();
@@ -640,7 +643,8 @@ namespace UnityEngine
         // ---------------------------------------------------------------- values for the host's `set`
 
         /// <summary>Turns the host's text into a value of the given type: numbers, bools (on/off),
-        /// enums, vectors and colours ("x,y,z"), objects by path, arrays and lists split on ';'.</summary>
+        /// enums, vectors and colours ("x,y,z"), objects by path, other assets as blank placeholders named by the text,
+        /// a UnityEvent from "PATH Component.Method", arrays and lists split on ';'.</summary>
         public static object Parse(string text, Type type)
         {
             if (type == typeof(string)) return text;
@@ -655,6 +659,15 @@ namespace UnityEngine
                 foreach (var x in arr) list.Add(x);
                 return list;
             }
+            if (type == typeof(Events.UnityEvent))
+            {
+                // "PATH Component.Method": a persistent call, as the scene wires it
+                var e = new Events.UnityEvent();
+                int sp = text.LastIndexOf(' '), dot = text.LastIndexOf('.');
+                var target = FindPath(text.Substring(0, sp))?.GetComponent(ComponentType(text.Substring(sp + 1, dot - sp - 1))) ?? throw new ArgumentException("no component at " + text);
+                e.AddListener((Events.UnityAction)Delegate.CreateDelegate(typeof(Events.UnityAction), target, text.Substring(dot + 1)));
+                return e;
+            }
             if (type == typeof(bool)) return text == "on" || text == "true" || text == "True" || text == "1";
             if (type.IsEnum) return Enum.Parse(type, text, true);
             var f = text.Split(',').Select(s => s.Trim()).ToArray();
@@ -667,6 +680,7 @@ namespace UnityEngine
                 if (text == "null" || text.Length == 0) return null;
                 if (type == typeof(Material)) return new Material((Shader)null) { name = text };
                 if (type == typeof(Shader)) return Shader.Find(text);
+                if (!typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject)) { var asset = (Object)Activator.CreateInstance(type, true); asset.name = text; return asset; }
                 var go = FindPath(text) ?? throw new ArgumentException("no object at " + text);
                 if (type == typeof(GameObject)) return go;
                 return go.GetComponent(type) ?? throw new ArgumentException($"{text} has no {type.Name}");

@@ -208,11 +208,11 @@ namespace UnityEngine
     public static class GUI
     {
         public static void Label(Rect position, string text) { }
-        public static bool Button(Rect position, string text) => false;
+        public static bool Button(Rect position, string text) => text == Engine.GuiPressed;
     }
     public static class GUILayout
     {
-        public static bool Button(string text, params GUILayoutOption[] options) => false;
+        public static bool Button(string text, params GUILayoutOption[] options) => text == Engine.GuiPressed;
         public static void Label(string text, params GUILayoutOption[] options) { }
         public static GUILayoutOption Width(float w) => new GUILayoutOption();
         public static GUILayoutOption Height(float h) => new GUILayoutOption();
