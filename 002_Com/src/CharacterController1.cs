@@ -54,13 +54,8 @@ public class CharacterController1 : MonoBehaviour
         {
             m_walk.SetBool("walk", false);
         }
-        // With input beyond the 0.1 dead zone, this block and the one above both call SimpleMove
-        // in the same frame.
         if (Mathf.Abs(turn) > 0.1 || Mathf.Abs(move) > 0.1)
         {
-            // 沿着地面移动
-            controller.SimpleMove(forward * curSpeed);
-
             if (Input.GetKey(KeyCode.W) && isOn == true)         //按键"W"
             {
                 tran.Translate(Vector3.forward * 0.1f);

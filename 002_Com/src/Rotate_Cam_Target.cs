@@ -30,6 +30,7 @@ public class Rotate_Cam_Target : MonoBehaviour
 		{
 			camerarotate();
 		}
+		camerazoom();
 	}
 
 	/// <summary>  

@@ -79,14 +79,14 @@ public class ZhuanhuanScenes : MonoBehaviour
 					}
 					tianqizhe.SetActive (true);
 					transform.position = transform.position + new Vector3 (0, 10, 0);
-					GetComponent<RPG_Camera> ().enabled = false;
-					GetComponent<MoveTest> ().enabled = true;
+					GetComponent<RPG_Camera1> ().enabled = false;
+					GetComponent<CameraFlyController> ().enabled = true;
 					player.SetActive (false);
 				} else {
 					
 					tianqizhe.SetActive (false);
-					GetComponent<RPG_Camera> ().enabled = true;
-					GetComponent<MoveTest> ().enabled = false;
+					GetComponent<RPG_Camera1> ().enabled = true;
+					GetComponent<CameraFlyController> ().enabled = false;
 					player.SetActive (true);
 				}
 			}
@@ -112,7 +112,7 @@ public class ZhuanhuanScenes : MonoBehaviour
 	//回归到出水口的位置跳转
 	public void guiwei(){
 		player.transform.position = new Vector3 (-23.38f, 0.0f, -10.73f);
-		player.transform.rotation = new Quaternion (0.0f, 0.0f,0.0f,0.0f);
+		player.transform.rotation = new Quaternion (0.0f, 0.0f,0.0f,1.0f);
 		
 	}
 	public void jintui(){

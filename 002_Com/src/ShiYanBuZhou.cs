@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// 实验步骤：buzhou为当前步骤（10 管钳，11 灭火器）
+/// </summary>
+public class ShiYanBuZhou : MonoBehaviour
+{
+    public static int buzhou;
+}
