@@ -80,6 +80,7 @@ public static class Host
             case "add": Add(a[1], a[2]); break;
             case "set": Set(Find(a[1]), a[2], Rest(3)); break;
             case "get": Console.WriteLine(Get(Find(a[1]), a[2])); break;
+            case "gui": Engine.GuiPressed = Rest(1); break;
             case "call": Call(Find(a[1]), a[2], a.Skip(3).ToArray()); break;
             case "active": Find(a[1]).SetActive(a[2] == "on"); break;
             case "tree": Tree(a.Count > 1 ? new[] { Find(a[1]) } : Engine.Roots()); break;
@@ -153,7 +154,7 @@ public static class Host
             v = m is FieldInfo f ? f.GetValue(f.IsStatic ? null : v) : ((PropertyInfo)m).GetValue(v);
         }
         string Show(object x) => x is UnityEngine.Object o ? (o ? o.name : "null") : x?.ToString() ?? "null";
-        return v is System.Collections.IEnumerable e && !(v is string) ? string.Join(";", e.Cast<object>().Select(Show)) : Show(v);
+        return v is System.Collections.IEnumerable e && !(v is string) && !(v is Component) ? string.Join(";", e.Cast<object>().Select(Show)) : Show(v);
     }
 
     static void Call(GameObject go, string target, string[] args)
