@@ -17,6 +17,6 @@ public class UIPivotHandsliderChange : MonoBehaviour
     void Update()
     {
         // Runs every frame so the fill follows the pointer, and Unity clamps fillAmount to 0..1.
-        _Image.fillAmount = Point.transform.localEulerAngles.z / -270;
+        _Image.fillAmount = (360 - Point.transform.localEulerAngles.z) % 360 / 270;
     }
 }

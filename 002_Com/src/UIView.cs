@@ -390,8 +390,8 @@ public class UIView : TF_Singleton<UIView>
             // text makes the click do nothing. GetSlipsStateToUI also rewrites this label.
             if (qingqukou.transform.GetChild(0).GetComponent<Text>().text == "紧扣")
             {
-                qingqukou.transform.GetChild(0).GetComponent<Text>().text = "松扣";
                 GlobalEvent.DispatchEvent(PropertyConst.GetSlipsStateToUI, 1);
+                qingqukou.transform.GetChild(0).GetComponent<Text>().text = "松扣";
                 GlobalEvent.DispatchEvent(PropertyConst.StartTopDeviceGrip, 1);
             }
             else if (qingqukou.transform.GetChild(0).GetComponent<Text>().text == "松扣")
@@ -464,7 +464,7 @@ public class UIView : TF_Singleton<UIView>
         });
         钻进接立根.transform.parent.Find("液压大钳松扣").GetComponent<Button>().onClick.AddListener(() =>
         {
-            GlobalEvent.DispatchEvent(PropertyConst.SetDirll, int.Parse(zuanjuNumInput.text), zuanjuInput.text, 1);
+            GlobalEvent.DispatchEvent(PropertyConst.SetDirll, -int.Parse(zuanjuNumInput.text), zuanjuInput.text, 1);
         });
         钻进接立根.transform.parent.Find("扣卡瓦").GetComponent<Button>().onClick.AddListener(() =>
         {

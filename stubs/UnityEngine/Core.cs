@@ -295,4 +295,5 @@ namespace UnityEngine.SceneManagement
     }
 }
 
-namespace UnityEngine.PlayerLoop { }
+// Only imported by the game; a namespace needs a type to exist in the assembly.
+namespace UnityEngine.PlayerLoop { public struct Initialization { } }

@@ -150,7 +150,7 @@ namespace Manage.Control
                 data.bitPressure =50;
                 data.density = 1.2f;
                 data.allDrillToolsList = allDrillToolList;
-                data.hookDrillToolList = allDrillToolList;
+                data.hookDrillToolList = new List<DrillTool>(allDrillToolList);
                 data.isHoodrillNull = true; //初始情况显示吊环钩钻杆
                 data.IHasDrill = true;
                 data.pumpStroke_1 = 400;
