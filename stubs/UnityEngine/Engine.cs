@@ -216,6 +216,11 @@ namespace UnityEngine
             }
             if (typeof(EventSystems.UIBehaviour).IsAssignableFrom(type) || type == typeof(Canvas)) MakeRect(go);
             var c = (Component)Activator.CreateInstance(type, true);
+            // Unity's serializer leaves no serialized array or list of a new script null.
+            if (c is MonoBehaviour)
+                foreach (var f in SerializedFields(type))
+                    if (f.GetValue(c) == null && (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)))
+                        f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
             go.Attach(c);
             if (c is MonoBehaviour mb && !go.isAsset)
             {

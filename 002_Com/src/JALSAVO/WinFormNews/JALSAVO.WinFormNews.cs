@@ -48,9 +48,20 @@ namespace JALSAVO.WinFormNews
         /// </summary>
         private void Open()
         {
-            connection = new SqlConnection(_strDbIP);
-            BDebug.Log("State===" + connection.State, "red");
-            connection.Open();
+            // On .NET an exception that escapes this worker thread ends the process, and the
+            // constructor's catch cannot see it: a failed connection is flagged here instead.
+            try
+            {
+                connection = new SqlConnection(_strDbIP);
+                BDebug.Log("State===" + connection.State, "red");
+                connection.Open();
+            }
+            catch (Exception)
+            {
+                Communication.Instance.ConnectSqlServer = false;
+                BDebug.Log("连接数据库失败", "red");
+                return;
+            }
             BDebug.Log("State===" + connection.State, "red");
             // The flag and the event are set only after Open has returned without throwing.
             Communication.Instance.ConnectSqlServer = true;
