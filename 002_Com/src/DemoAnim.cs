@@ -213,7 +213,7 @@ public class DemoAnim : MonoBehaviour {
 
 					}
 				}
-				else if(part[bushu-1].transform.parent&& part[bushu - 1].transform.parent.GetComponent<Animation>() && sx[bushu] == part[bushu].transform.parent.gameObject && part[bushu].transform.parent.tag == "Part" && zd[ part[bushu].transform.parent.gameObject ]) {
+				else if(part[bushu-1].transform.parent&& part[bushu - 1].transform.parent.GetComponent<Animation>() && sx[bushu] == part[bushu - 1].transform.parent.gameObject && part[bushu - 1].transform.parent.tag == "Part" && zd[ part[bushu - 1].transform.parent.gameObject ]) {
 					if (part[bushu-1].transform.Find("Canvas")) {
 						part[bushu-1].transform.Find("Canvas").gameObject.SetActive(BiaoqianBool);
 					}
@@ -236,7 +236,7 @@ public class DemoAnim : MonoBehaviour {
 		// are removed and the next step is allowed.
 		if (!ChaiEndBool) {
 			if (bushu > 0 && bushu <= part.Length) {
-				if (sx[bushu].GetComponent<Animation>().isPlaying) {
+				if (sx[bushu].GetComponentInParent<Animation>().isPlaying) {
 					if (!sx[bushu].GetComponent<FlashingController>()) {
 						sx[bushu].AddComponent<FlashingController>();           // 让动画部件闪烁
 					}
@@ -254,7 +254,7 @@ public class DemoAnim : MonoBehaviour {
 		else {
 			// While reassembling, the part just reversed is sx[bushu + 1]. For example, bushu 2
 			// gives sx[3] == part[2].
-			if (sx[bushu +1].GetComponent<Animation>().isPlaying) {
+			if (sx[bushu +1].GetComponentInParent<Animation>().isPlaying) {
 				if (!sx[bushu + 1].GetComponent<FlashingController>()) {
 					sx[bushu + 1].AddComponent<FlashingController>();           // 让动画部件闪烁
 				}
@@ -270,7 +270,7 @@ public class DemoAnim : MonoBehaviour {
 		}
 		// houbool lets the start button come back only once, after the final disassembly clip has
 		// finished.
-		if (houbool&&bushu == part.Length && !sx[bushu].GetComponent<Animation>().isPlaying) {
+		if (houbool&&bushu == part.Length && !sx[bushu].GetComponentInParent<Animation>().isPlaying) {
 			StartButton.gameObject.SetActive(true);
 			houbool = false;
 		}
@@ -312,7 +312,7 @@ public class DemoAnim : MonoBehaviour {
 	private void Chaijie() {
 		// 文字显示；
 		if (bushu == part.Length) {
-			if (sx[part.Length].GetComponent<Animation>().isPlaying&&SuoDing) {
+			if (sx[part.Length].GetComponentInParent<Animation>().isPlaying&&SuoDing) {
 				//  UI和摄像机文字转换；
 				Camera.main.transform.position = new Vector3(-0.2608159f, 1.917799f, -5.065126f);
 				Camera.main.transform.localEulerAngles = new Vector3( -0.479f,0.165f , 0);

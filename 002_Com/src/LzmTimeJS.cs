@@ -30,6 +30,7 @@ public class LzmTimeJS : MonoBehaviour {
 			StreamReader reader = new StreamReader(path);
 			timeys = int.Parse(reader.ReadToEnd());
 		}
+		InvokeRepeating("JsTime", 1f, 1f);		// 每秒计时一次
 	}
 	
 	// Update is called once per frame

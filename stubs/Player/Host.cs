@@ -82,6 +82,7 @@ public static class Host
             case "call": Call(Find(a[1]), a[2], a.Skip(3).ToArray()); break;
             case "active": Find(a[1]).SetActive(a[2] == "on"); break;
             case "tree": Tree(a.Count > 1 ? new[] { Find(a[1]) } : Engine.Roots()); break;
+            case "load": UnityEngine.SceneManagement.SceneManager.LoadScene(a[1]); break;
             case "scene": Console.WriteLine(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name); break;
             case "run": foreach (var l in File.ReadAllLines(a[1])) if (!Echo(l)) return false; break;
             case "quit": return false;

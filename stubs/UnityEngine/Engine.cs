@@ -32,6 +32,7 @@ namespace UnityEngine
         static readonly List<KeyValuePair<float, Object>> timedDestroy = new List<KeyValuePair<float, Object>>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Invocation> invocations = new List<Invocation>();
+        static readonly List<Behaviour> playing = new List<Behaviour>();
         static readonly Dictionary<Coroutine, float> resumeAt = new Dictionary<Coroutine, float>();
         internal static SceneData activeScene = new SceneData { name = "Login" };
         internal static readonly SceneData ddolScene = new SceneData { name = "DontDestroyOnLoad", buildIndex = -1 };
@@ -67,7 +68,7 @@ namespace UnityEngine
         {
             foreach (var g in objects.Where(g => g.transform.parent == null).ToArray()) DestroyNow(g);
             objects.Clear(); behaviours.Clear(); pendingStart.Clear(); pendingDestroy.Clear(); timedDestroy.Clear();
-            coroutines.Clear(); invocations.Clear(); resumeAt.Clear(); Exceptions.Clear();
+            coroutines.Clear(); invocations.Clear(); resumeAt.Clear(); Exceptions.Clear(); playing.Clear();
             activeScene = new SceneData { name = sceneName };
             pendingLoad = null; pendingOperation = null; hovered = null; Pointed = null; QuitRequested = false;
             Time.Reset(); Input.Reset(); PlayerPrefs.DeleteAll();
@@ -75,8 +76,8 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- frames
 
-        /// <summary>Runs one frame: scene load, Start, FixedUpdate, mouse messages, Update, Invoke,
-        /// coroutines, LateUpdate, OnGUI, then the frame's destruction.</summary>
+        /// <summary>Runs one frame: scene load, Start, FixedUpdate, mouse messages, Update, animations and
+        /// videos, Invoke, coroutines, LateUpdate, OnGUI, then the frame's destruction.</summary>
         public static void Frame()
         {
             LoadPendingScene();
@@ -92,6 +93,7 @@ namespace UnityEngine
             Time.deltaTime = Time.frameDelta;
             MouseMessages();
             Broadcast("Update");
+            foreach (var b in playing.ToArray()) if (b.destroyed || b.isActiveAndEnabled && !b.Advance(Time.deltaTime)) playing.Remove(b);
             RunInvocations();
             RunCoroutines();
             Broadcast("LateUpdate");
@@ -102,6 +104,8 @@ namespace UnityEngine
         }
 
         public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(); }
+
+        internal static void Play(Behaviour b) { if (!playing.Contains(b)) playing.Add(b); }
 
         static IEnumerable<MonoBehaviour> Running() => behaviours.ToArray().Where(b => !b.destroyed && b.started && b.onEnableCalled);
 
@@ -640,7 +644,8 @@ namespace UnityEngine
         // ---------------------------------------------------------------- values for the host's `set`
 
         /// <summary>Turns the host's text into a value of the given type: numbers, bools (on/off),
-        /// enums, vectors and colours ("x,y,z"), objects by path, arrays and lists split on ';'.</summary>
+        /// enums, vectors and colours ("x,y,z"), objects by path, other assets (clips, sprites) as blank ones
+        /// named by the text, arrays and lists split on ';'.</summary>
         public static object Parse(string text, Type type)
         {
             if (type == typeof(string)) return text;
@@ -667,6 +672,7 @@ namespace UnityEngine
                 if (text == "null" || text.Length == 0) return null;
                 if (type == typeof(Material)) return new Material((Shader)null) { name = text };
                 if (type == typeof(Shader)) return Shader.Find(text);
+                if (!typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject)) { var a = (Object)Activator.CreateInstance(type, true); a.name = text; return a; }
                 var go = FindPath(text) ?? throw new ArgumentException("no object at " + text);
                 if (type == typeof(GameObject)) return go;
                 return go.GetComponent(type) ?? throw new ArgumentException($"{text} has no {type.Name}");

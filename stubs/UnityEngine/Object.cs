@@ -170,6 +170,8 @@ namespace UnityEngine
             set { if (enabledFlag == value) return; enabledFlag = value; Engine.EnabledChanged(this); }
         }
         public bool isActiveAndEnabled => enabledFlag && owner != null && owner.activeInHierarchy;
+        /// <summary>Runs a playing animation or video on by a frame; false once it has stopped.</summary>
+        internal virtual bool Advance(float deltaTime) => false;
     }
 
     public class MonoBehaviour : Behaviour

@@ -138,11 +138,13 @@ namespace UnityEngine
         public bool enabled;
     }
 
-    /// <summary>Legacy animation: keeps its clips and states; Play marks it playing, nothing moves.</summary>
+    /// <summary>Legacy animation: keeps its clips and states; a played state runs over its clip's length
+    /// (backwards at a negative speed), then stops at time 0; nothing moves.</summary>
     public class Animation : Behaviour, System.Collections.IEnumerable
     {
         [SerializeField] AnimationClip m_Clip;
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+        AnimationState current;
         public bool playAutomatically = true;
         public AnimationClip clip { get => m_Clip; set => m_Clip = value; }
         public bool isPlaying { get; private set; }
@@ -154,9 +156,16 @@ namespace UnityEngine
                 return s;
             }
         }
-        public bool Play() { isPlaying = clip != null; return isPlaying; }
-        public bool Play(string name) { var s = this[name]; s.enabled = true; isPlaying = true; return true; }
+        public bool Play() => clip != null && Play(clip.name);
+        public bool Play(string name) { current = this[name]; current.enabled = true; isPlaying = true; Engine.Play(this); return true; }
         public void Stop() { isPlaying = false; }
+        internal override bool Advance(float deltaTime)
+        {
+            if (!isPlaying) return false;
+            current.time += deltaTime * current.speed;
+            if (current.time <= 0 || current.time >= current.length) { current.time = 0; current.enabled = isPlaying = false; }
+            return isPlaying;
+        }
         public void AddClip(AnimationClip c, string name) { states[name] = new AnimationState { name = name, clip = c }; }
         public System.Collections.IEnumerator GetEnumerator() => states.Values.GetEnumerator();
     }

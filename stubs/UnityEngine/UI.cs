@@ -265,7 +265,8 @@ namespace UnityEngine.Video
         public ulong frameCount => (ulong)(length * frameRate);
     }
 
-    /// <summary>Keeps its clip, time and playing state; nothing is decoded or shown.</summary>
+    /// <summary>Keeps its clip, time and playing state; time runs while a clip plays, up to its length;
+    /// nothing is decoded or shown.</summary>
     public class VideoPlayer : Behaviour
     {
         readonly Dictionary<ushort, bool> audioTracks = new Dictionary<ushort, bool>();
@@ -280,8 +281,15 @@ namespace UnityEngine.Video
         public float frameRate => m_Clip != null ? (float)m_Clip.frameRate : 0;
         public ulong frameCount => m_Clip != null ? m_Clip.frameCount : 0;
         public long frame { get => (long)(time * frameRate); set => time = value / (double)Math.Max(1, frameRate); }
-        public void Play() => isPlaying = true;
+        public void Play() { isPlaying = true; Engine.Play(this); }
         public void Pause() => isPlaying = false;
+        internal override bool Advance(float deltaTime)
+        {
+            if (!isPlaying || m_Clip == null) return false;
+            time = Math.Min(time + deltaTime, m_Clip.length);
+            isPlaying = time < m_Clip.length;
+            return isPlaying;
+        }
         public void Stop() { isPlaying = false; time = 0; }
         public bool IsAudioTrackEnabled(ushort track) => !audioTracks.TryGetValue(track, out var on) || on;
         public void EnableAudioTrack(ushort track, bool on) => audioTracks[track] = on;
