@@ -1,5 +1,6 @@
 // Stand-in for Unity's rendering, physics bodies, audio, animation, camera and immediate-mode GUI:
-// plain objects that keep the values they are given and draw, play or simulate nothing.
+// plain objects that keep the values they are given and draw, play or simulate nothing (a played
+// Animation only runs its clip's time over frames).
 using System;
 using System.Collections.Generic;
 
