@@ -325,14 +325,12 @@ public class Communication
 					{
 						try
 						{
-							// Below 10 entries rows go in through Add, and a duplicate key throws;
-							// the empty catch then drops the rest of that batch. From 10 on, rows
-							// overwrite by key.
+							// Rows overwrite by key, stored upper-cased as GetShouFaKaiDu looks them up.
 							if (hsHands.Count < 10)
 							{
 								for(int i=0;i< saHand.Length;i++){
 									var DataSp = saHand[i].Split(';');
-									hsHands.Add(DataSp[0], DataSp[1]);
+									hsHands[DataSp[0].ToUpper()] = DataSp[1];
 								}
 							}
 							else
@@ -340,7 +338,7 @@ public class Communication
 								for (int i = 0; i < saHand.Length; i++)
 								{
 									var DataSp = saHand[i].Split(';');
-									hsHands[DataSp[0]]=DataSp[1];
+									hsHands[DataSp[0].ToUpper()]=DataSp[1];
 								}
 							}
 						}

@@ -60,7 +60,7 @@ public class Talking : MonoBehaviour
                             if (str.Contains("a"))
                                 strs = str.Split('a');
                             else if (str.Contains("d"))
-                                strs = str.Split('a');
+                                strs = str.Split('d');
                             else
                                 strs = str.Split(':');
                             // Only lines that split into two or more parts are shown; the rest are

@@ -143,6 +143,14 @@ public class ValveOpeningUIControl : MonoBehaviour {
     }
 
 
+    /// <summary>
+    /// 滑条与输入框联动（Awake后1秒调用）
+    /// </summary>
+    private void OpenSlider() {
+        slider.onValueChanged.AddListener(SliderChange);
+        input.onValueChanged.AddListener(InputChange);
+    }
+
     private void SliderChange(float value) {
         // Whole numbers only: a slider value of 42.7 becomes "43".
         input.text = slider.value.ToString("f0");
