@@ -13,8 +13,8 @@ using System.Threading;
 public class DcsStation
 {
     readonly HttpListener http = new HttpListener();
-    /// <summary>Hand valves and switches: name to opening ("NAME;VALUE" rows of GetHandDatas).</summary>
-    public readonly OrderedDictionary<string, string> Hands = new OrderedDictionary<string, string>();
+    /// <summary>Hand valves and switches: name (any letter case) to opening ("NAME;VALUE" rows of GetHandDatas).</summary>
+    public readonly OrderedDictionary<string, string> Hands = new OrderedDictionary<string, string>(StringComparer.OrdinalIgnoreCase);
     public List<string> Auto = new List<string>();
     /// <summary>What clients wrote (WriteListFromClient), until ReadClientOperations takes it.</summary>
     public readonly List<string> Operations = new List<string>();

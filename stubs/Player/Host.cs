@@ -81,7 +81,7 @@ public static class Host
             case "set": Set(Find(a[1]), a[2], Rest(3)); break;
             case "get": Console.WriteLine(Get(Find(a[1]), a[2])); break;
             case "gui": Engine.GuiPressed = Rest(1); break;
-            case "call": Call(Find(a[1]), a[2], a.Skip(3).ToArray()); break;
+            case "call": Call(a[1] == "-" ? null : Find(a[1]), a[2], a.Skip(3).ToArray()); break;
             case "active": Find(a[1]).SetActive(a[2] == "on"); break;
             case "tree": Tree(a.Count > 1 ? new[] { Find(a[1]) } : Engine.Roots()); break;
             case "scene": Console.WriteLine(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name); break;
@@ -153,23 +153,47 @@ public static class Host
             var m = Member(v.GetType(), n);
             v = m is FieldInfo f ? f.GetValue(f.IsStatic ? null : v) : ((PropertyInfo)m).GetValue(v);
         }
-        string Show(object x) => x is UnityEngine.Object o ? (o ? o.name : "null") : x?.ToString() ?? "null";
-        return v is System.Collections.IEnumerable e && !(v is string) && !(v is Component) ? string.Join(";", e.Cast<object>().Select(Show)) : Show(v);
+        return Show(v);
     }
 
+    /// <summary>Objects by name, lists joined with ';' (a list in a list, e.g. a row, with ','), a DataSet's rows.</summary>
+    static string Show(object x, string sep = ";") => x is UnityEngine.Object o ? (o ? o.name : "null")
+        : x is System.Data.DataSet d ? Show(d.Tables.Cast<System.Data.DataTable>().SelectMany(t => t.Rows.Cast<System.Data.DataRow>()).Select(r => r.ItemArray))
+        : x is System.Collections.IEnumerable e && !(x is string) && !(x is Component) ? string.Join(sep, e.Cast<object>().Select(y => Show(y, ",")))
+        : x?.ToString() ?? "null";
+
+    /// <summary>"TYPE.MEMBER...": the game's type (for its statics) or the object its static members lead to.</summary>
+    static object Reach(string chain)
+    {
+        var names = chain.Split('.');
+        object v = typeof(GameInit).Assembly.GetTypes().FirstOrDefault(t => t.Name == names[0]) ?? throw new ArgumentException("no type " + names[0]);
+        foreach (var n in names.Skip(1))
+        {
+            var m = Member(v as Type ?? v.GetType(), n);
+            object on = v is Type ? null : v;
+            v = (m is FieldInfo f ? f.GetValue(on) : ((PropertyInfo)m).GetValue(on)) ?? throw new ArgumentException(n + " is null");
+        }
+        return v;
+    }
+
+    /// <summary>A public method of a component, or with no object ("-") of what Reach finds; prints what it returns.</summary>
     static void Call(GameObject go, string target, string[] args)
     {
         var dot = target.LastIndexOf('.');
-        var c = Comp(go, target.Substring(0, dot));
+        object c = go ? Comp(go, target.Substring(0, dot)) : Reach(target.Substring(0, dot));
         string name = target.Substring(dot + 1);
         MethodInfo m = null;
-        for (var t = c.GetType(); m == null && t != null; t = t.BaseType)
-            m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)
+        for (var t = c as Type ?? c.GetType(); m == null && t != null; t = t.BaseType)
+            m = t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.DeclaredOnly)
                 .FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args.Length);
         if (m == null) throw new ArgumentException($"no method {name} with {args.Length} arguments");
         var ps = m.GetParameters();
         var values = ps.Select((p, i) => Engine.Parse(args[i], p.ParameterType)).ToArray();
-        try { m.Invoke(c, values); }
+        try
+        {
+            var r = m.Invoke(c is Type ? null : c, values);
+            if (m.ReturnType != typeof(void)) Console.WriteLine(Show(r));
+        }
         catch (TargetInvocationException e) { Engine.LogException(e.InnerException); }
     }
 

@@ -668,7 +668,7 @@ namespace UnityEngine
             if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
             {
                 var et = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-                var items = text.Length == 0 ? new string[0] : text.Split(';');
+                var items = text.Length == 0 ? new string[0] : text.Split(text.Contains('|') ? '|' : ';');   // '|' when items hold ';'
                 var arr = Array.CreateInstance(et, items.Length);
                 for (int i = 0; i < items.Length; i++) arr.SetValue(Parse(items[i].Trim(), et), i);
                 if (type.IsArray) return arr;
