@@ -326,20 +326,10 @@ public class Communication
 						try
 						{
 							// Rows overwrite by key, stored upper-cased as GetShouFaKaiDu looks them up.
-							if (hsHands.Count < 10)
+							for (int i = 0; i < saHand.Length; i++)
 							{
-								for(int i=0;i< saHand.Length;i++){
-									var DataSp = saHand[i].Split(';');
-									hsHands[DataSp[0].ToUpper()] = DataSp[1];
-								}
-							}
-							else
-							{
-								for (int i = 0; i < saHand.Length; i++)
-								{
-									var DataSp = saHand[i].Split(';');
-									hsHands[DataSp[0].ToUpper()]=DataSp[1];
-								}
+								var DataSp = saHand[i].Split(';');
+								hsHands[DataSp[0].ToUpper()]=DataSp[1];
 							}
 						}
 						catch { }
