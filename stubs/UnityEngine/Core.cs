@@ -288,10 +288,10 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         public static Scene GetActiveScene() => new Scene { name = Engine.activeScene.name, buildIndex = Engine.activeScene.buildIndex };
-        public static void LoadScene(string name) => Engine.RequestLoad(name, false);
-        public static void LoadScene(int index) => Engine.RequestLoad(index == 0 ? "Login" : index.ToString(), false);
-        public static AsyncOperation LoadSceneAsync(string name) => Engine.RequestLoad(name, true);
-        public static AsyncOperation LoadSceneAsync(int index) => Engine.RequestLoad(index == 0 ? "Login" : index.ToString(), true);
+        public static void LoadScene(string name) => Engine.RequestLoad(name);
+        public static void LoadScene(int index) => Engine.RequestLoad(index == 0 ? "Login" : index.ToString());
+        public static AsyncOperation LoadSceneAsync(string name) => Engine.RequestLoad(name);
+        public static AsyncOperation LoadSceneAsync(int index) => Engine.RequestLoad(index == 0 ? "Login" : index.ToString());
     }
 }
 

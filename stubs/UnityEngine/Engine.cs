@@ -50,8 +50,6 @@ namespace UnityEngine
         public static readonly List<string> ResourceFolders = new List<string>();
         /// <summary>The label of the IMGUI button the host presses; GUI(Layout).Button returns true for it in the next OnGUI.</summary>
         public static string GuiPressed;
-        /// <summary>Called after a scene load with the new scene's name (the host builds its content).</summary>
-        public static Action<string> SceneLoaded;
 
         /// <summary>Points the data paths at a checkout: its 002_Com/StreamingAssets and the parts' Resources.</summary>
         public static void SetDataRoot(string root, string streamingAssets = null)
@@ -543,11 +541,9 @@ namespace UnityEngine
             return null;
         }
 
-        public static string PathOf(Transform t) => t.parent == null ? t.gameObject.name : PathOf(t.parent) + "/" + t.gameObject.name;
-
         // ---------------------------------------------------------------- scenes
 
-        internal static AsyncOperation RequestLoad(string name, bool async)
+        internal static AsyncOperation RequestLoad(string name)
         {
             pendingLoad = name;
             pendingOperation = new AsyncOperation();
@@ -563,7 +559,6 @@ namespace UnityEngine
             foreach (var root in Roots().Where(r => r.scene != ddolScene)) DestroyNow(root);
             activeScene = new SceneData { name = name, buildIndex = name == "Login" ? 0 : 1 };
             op.done = true;
-            SceneLoaded?.Invoke(name);
         }
 
         // ---------------------------------------------------------------- coroutines and Invoke
@@ -699,8 +694,6 @@ namespace UnityEngine
             if (typeof(Object).IsAssignableFrom(type))
             {
                 if (text == "null" || text.Length == 0) return null;
-                if (type == typeof(Material)) return new Material((Shader)null) { name = text };
-                if (type == typeof(Shader)) return Shader.Find(text);
                 if (!typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject)) { var asset = (Object)Activator.CreateInstance(type, true); asset.name = text; return asset; }
                 var go = FindPath(text) ?? throw new ArgumentException("no object at " + text);
                 if (type == typeof(GameObject)) return go;
@@ -709,15 +702,18 @@ namespace UnityEngine
             return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 
+        static readonly Dictionary<string, Type> componentTypes = new Dictionary<string, Type>();
+
         /// <summary>Finds a component type by its name, in this engine and the loaded game and plug-in assemblies.</summary>
         public static Type ComponentType(string name)
         {
+            if (componentTypes.TryGetValue(name, out var known)) return known;
             foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
             {
                 Type[] types;
                 try { types = a.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
                 var t = types.FirstOrDefault(x => (x.Name == name || x.FullName == name) && typeof(Component).IsAssignableFrom(x));
-                if (t != null) return t;
+                if (t != null) return componentTypes[name] = t;
             }
             return null;
         }
