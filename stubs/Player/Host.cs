@@ -78,8 +78,8 @@ public static class Host
             case "mouse": Input.mousePosition = new Vector3(float.Parse(a[1]), float.Parse(a[2]), 0); break;
             case "point": Engine.Pointed = a.Count > 1 ? Find(a[1]) : null; break;
             case "add": Add(a[1], a[2]); break;
-            case "set": Set(Find(a[1]), a[2], Rest(3)); break;
-            case "get": Console.WriteLine(Get(Find(a[1]), a[2])); break;
+            case "set": Set(a[1] == "-" ? null : Find(a[1]), a[2], Rest(3)); break;
+            case "get": Console.WriteLine(Get(a[1] == "-" ? null : Find(a[1]), a[2])); break;
             case "gui": Engine.GuiPressed = Rest(1); break;
             case "call": Call(a[1] == "-" ? null : Find(a[1]), a[2], a.Skip(3).ToArray()); break;
             case "active": Find(a[1]).SetActive(a[2] == "on"); break;
@@ -135,26 +135,36 @@ public static class Host
         throw new ArgumentException($"no member {name}");
     }
 
+    /// <summary>Sets a component's (or, with no object, a type's static) field or property.</summary>
     static void Set(GameObject go, string target, string value)
     {
         var dot = target.LastIndexOf('.');
-        object obj = (object)Comp(go, target.Substring(0, dot)) ?? go;
-        var m = Member(obj.GetType(), target.Substring(dot + 1));
+        object obj = go ? (object)Comp(go, target.Substring(0, dot)) ?? go : Reach(target.Substring(0, dot));
+        var m = Member(obj as Type ?? obj.GetType(), target.Substring(dot + 1));
+        if (obj is Type) obj = null;
         if (m is FieldInfo f) f.SetValue(f.IsStatic ? null : obj, Engine.Parse(value, f.FieldType));
         else if (m is PropertyInfo p) p.SetValue(obj, Engine.Parse(value, p.PropertyType));
     }
 
-    /// <summary>A field or property (a.b for a member's member): objects by name, lists joined with ';'.</summary>
+    /// <summary>A field or property (a.b for a member's member; with no object, from a type's statics):
+    /// objects by name, lists joined with ';'.</summary>
     static object Get(GameObject go, string target)
     {
         var names = target.Split('.');
-        object v = (object)Comp(go, names[0]) ?? go;
-        foreach (var n in names.Skip(1))
+        return Show(Follow(go ? (object)Comp(go, names[0]) ?? go : Reach(names[0]), names.Skip(1)));
+    }
+
+    /// <summary>Follows a chain of fields and properties from an object, or from a type's statics.</summary>
+    static object Follow(object v, IEnumerable<string> names)
+    {
+        foreach (var n in names)
         {
-            var m = Member(v.GetType(), n);
-            v = m is FieldInfo f ? f.GetValue(f.IsStatic ? null : v) : ((PropertyInfo)m).GetValue(v);
+            if (v == null) throw new ArgumentException(n + ": on null");
+            var m = Member(v as Type ?? v.GetType(), n);
+            object on = v is Type ? null : v;
+            v = m is FieldInfo f ? f.GetValue(on) : ((PropertyInfo)m).GetValue(on);
         }
-        return Show(v);
+        return v;
     }
 
     /// <summary>Objects by name, lists joined with ';' (a list in a list, e.g. a row, with ','), a DataSet's rows.</summary>
@@ -167,14 +177,8 @@ public static class Host
     static object Reach(string chain)
     {
         var names = chain.Split('.');
-        object v = typeof(GameInit).Assembly.GetTypes().FirstOrDefault(t => t.Name == names[0]) ?? throw new ArgumentException("no type " + names[0]);
-        foreach (var n in names.Skip(1))
-        {
-            var m = Member(v as Type ?? v.GetType(), n);
-            object on = v is Type ? null : v;
-            v = (m is FieldInfo f ? f.GetValue(on) : ((PropertyInfo)m).GetValue(on)) ?? throw new ArgumentException(n + " is null");
-        }
-        return v;
+        var type = typeof(GameInit).Assembly.GetTypes().FirstOrDefault(t => t.Name == names[0]) ?? throw new ArgumentException("no type " + names[0]);
+        return Follow(type, names.Skip(1)) ?? throw new ArgumentException(chain + " is null");
     }
 
     /// <summary>A public method of a component, or with no object ("-") of what Reach finds; prints what it returns.</summary>

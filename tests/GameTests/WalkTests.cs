@@ -256,13 +256,13 @@ public class WalkTests
         Session.Run("add Pen BoxCollider", "add Pen ShiDian", "point Pen", "button 0 down", "frame", "button 0 up", "point");
         Assert.True(ShiDian.bo);
 
-        Session.Run("add Steps ShiYanBuZhou", "add Player BoxCollider", "add Main Camera", "set Main GameObject.tag MainCamera",
+        Session.Run("add Player BoxCollider", "add Main Camera", "set Main GameObject.tag MainCamera",
             "set Main Transform.position 1,2,3", "add 灭火/Camera GameObject", "active 灭火/Camera off");
         foreach (var n in new[] { "皮手套左", "灭火器", "管钳" }) Session.Run($"add {n} BoxCollider", $"add {n} daishoutao");
         Session.Run("frame", "send 皮手套左 OnMouseDown", "send 灭火器 OnMouseDown", "send 管钳 OnMouseDown");
         Assert.True(daishoutao.shoutao1 && !Session.Shown("皮手套左"));
         Assert.True(Session.Shown("灭火器") && Session.Shown("管钳") && !Session.Shown("灭火/Camera"));
-        Session.Run("set Steps ShiYanBuZhou.buzhou 11", "send 灭火器 OnMouseDown");
+        Session.Run("set - ShiYanBuZhou.buzhou 11", "send 灭火器 OnMouseDown");
         Assert.True(Session.Shown("灭火/Camera") && !Session.Shown("Player") && !Session.Shown("灭火器"));
         Assert.Equal(new Vector3(1, 2, 3), T("灭火/Camera").position);
 
@@ -270,7 +270,7 @@ public class WalkTests
             "add PipeWrench BoxCollider", "add PipeWrench guanqian", "set PipeWrench guanqian.huozai Fire/Burning;Fire/Out",
             "set PipeWrench guanqian.anim PipeWrench", "set PipeWrench guanqian.box PipeWrench", "frame", "send PipeWrench OnMouseDown");
         Assert.False(guanqian.wanbool || Session.Shown("Fire/Out"));
-        Session.Run("set Steps ShiYanBuZhou.buzhou 10", "send PipeWrench OnMouseDown", "send 管钳 OnMouseDown");
+        Session.Run("set - ShiYanBuZhou.buzhou 10", "send PipeWrench OnMouseDown", "send 管钳 OnMouseDown");
         Assert.True(guanqian.wanbool && Session.Shown("Fire/Out") && !Session.Shown("Fire/Burning") && !C<BoxCollider>("PipeWrench").enabled);
         Assert.False(Session.Shown("管钳"));
 
