@@ -19,6 +19,7 @@ public static class Session
         Engine.Reset();
         typeof(UIMgr).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         string root = Host.FindRoot();
+        if (StreamingAssets != null) Directory.Delete(StreamingAssets, true);
         StreamingAssets = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Copy(Path.Combine(root, "002_Com", "StreamingAssets"), StreamingAssets);
         Engine.SetDataRoot(root, StreamingAssets);
