@@ -96,8 +96,8 @@ public class EquipmentTests
     }
 
     static string[] Part(string path, bool clip = true) => new[] { "add " + path + "/Canvas Canvas" }.Concat(clip
-        ? new[] { "add " + path + " Animation", "set " + path + " Animation.clip out", "set " + path + " GameObject.tag Part" }
-        : new string[0]).ToArray();
+        ? new[] { "add " + path + " Animation", "set " + path + " Animation.clip out" } : new string[0])
+        .Append("set " + path + " GameObject.tag Part").ToArray();
 
     /// <summary>Runs frames and lists the parts in the order their animations start.</summary>
     static List<string> PlayOrder(int frames, string[] parts)
@@ -147,15 +147,22 @@ public class EquipmentTests
     }
 
     [Fact]
-    public void APartWithoutItsOwnClipPlaysItsParentsClip()
+    public void APartWithoutItsOwnClipPlaysItsParentsClipBothWays()
     {
-        string[] parts = { "闸阀/A", "闸阀/A/Bolt" };
-        DemoScene(parts, Part(parts[0]).Concat(Part(parts[1], false)).ToArray());
+        string[] parts = { "闸阀/A", "闸阀/A/Bolt", "闸阀/A/Bolt/Nut" };
+        DemoScene(parts, Part(parts[0]).Concat(Part(parts[1], false)).Concat(Part(parts[2])).ToArray());
         Session.Run("click UI/Start", "frame 60");
-        Assert.Equal("2/2", Session.Text("UI/Step"));
+        Assert.Equal("2/3", Session.Text("UI/Step"));
         Assert.NotNull(Get<FlashingController>(parts[1]));
-        Session.Run("frame 60");
+        Session.Run("frame 120");
+        Assert.Equal("3/3", Session.Text("UI/Step"));
         Assert.True(Session.Shown("UI/Start"));
+        Session.Run("call UI LZMIntUIcat.chaijiequeding", "click UI/Start", "frame 60");
+        Assert.Equal("1/3", Session.Text("UI/Step"));
+        Assert.Equal(-1, Get<Animation>(parts[0])["out"].speed);
+        Session.Run("frame 120");
+        Assert.Equal("0/3", Session.Text("UI/Step"));
+        Assert.Equal("安装完成", Session.Text("UI/Start/Text"));
         Assert.Empty(Engine.Exceptions);
     }
 
