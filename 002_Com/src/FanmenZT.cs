@@ -32,7 +32,7 @@ public class FanmenZT : MonoBehaviour
 		// FastBeyond360 keeps multi-turn rotations whole instead of taking the shortest path.
 		_rotate = DG.Tweening.RotateMode.FastBeyond360;
 		//将手阀途加入到 查找组件中去
-		if (!Common.MonoSingleton<FindController>.Instance.FlashingControllerDic.ContainsKey(transform.parent.name))
+		if (!Common.MonoSingleton<FindController>.Instance.FlashingControllerDic.ContainsKey(transform.parent.name.ToUpper()))
 		{
 			// Registers under the parent's upper-cased name with this object's FlashingController.
 			Common.MonoSingleton<FindController>.Instance.FlashingControllerDic.Add(transform.parent.name.ToUpper(), base.GetComponent<FlashingController>());

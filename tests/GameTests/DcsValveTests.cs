@@ -90,6 +90,13 @@ public class DcsValveTests : IDisposable
         Poll();
         Assert.Equal("30", FindController.Instance.GetShouFaKaiDu("v101"));
         Assert.Equal("40", FindController.Instance.GetShouFaKaiDu("V102"));
+
+        // A lower-case valve that QuickSearchBase registered first: its wheel still takes the opening.
+        station.SetHand("V105;50");
+        Poll();
+        Session.Run("add v105 QuickSearchBase", "add v105/famen_lun FanmenZT", "frame 300");
+        Assert.Equal(180, Angle("v105"), 1);    // 2.5 turns
+        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
