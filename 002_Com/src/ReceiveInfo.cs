@@ -409,6 +409,7 @@ public class ReceiveInfo : MonoBehaviour
 
         youmen = d1[8];
         brake = d1[9];
+        GlobalEvent.DispatchEvent(Manage.Control.PropertyConst.GetBengChongByHard, pumpSpeed1, pumpSpeed2, pumpSpeed3);
 
 
 

@@ -11,7 +11,7 @@ public class DrillingTests
     const string C = "司钻/Canvas (1)/", B = C + "allParam/backGround/", Z = C + "allParam/zuanjingxuanhuanBackGround/",
         T = C + "allParam/TestUI/", Panel = C + "AccidentShowPanel";
 
-    static void Start(string wellState)
+    static void Start(string wellState, string operateType = "Keyboard")
     {
         Session.Start();
         foreach (var t in new[] { typeof(DataControl), typeof(YiliuControl) })
@@ -20,7 +20,7 @@ public class DrillingTests
         JingPenShiGuStep.CurrentStepIndex = 0;
         UIView.Instance.tempData = new OperateData();
         Session.Run("run \"" + Path.Combine(Host.FindRoot(), "tests", "GameTests", "DrillScene.txt") + "\"",
-            "set GameManage GameManage.wellState " + wellState, "set GameManage GameManage.oPerateType Keyboard", "active GameManage on");
+            "set GameManage GameManage.wellState " + wellState, "set GameManage GameManage.oPerateType " + operateType, "active GameManage on");
     }
 
     static void Click(string path) => Session.Run("click \"" + path + "\"");
@@ -92,6 +92,23 @@ public class DrillingTests
         Click(B + "qingqukou");
         Assert.Equal("紧扣", Session.Text(B + "qingqukou/Text"));
         Assert.True(Session.Shown(B + "slips/jin") && !Session.Shown(B + "slips/song"));
+    }
+
+    [Fact]
+    public void ConsoleHardwareSetsThePumpSpeeds()
+    {
+        var device = new ConsoleDevice(0);
+        device.SetReading(0, 40);
+        device.SetReading(1, 20);
+        Start("钻进", "Hard");
+        Session.Run("add Console ReceiveInfo", "set Console ReceiveInfo.port " + device.Port, "frame");
+        Assert.Equal(40, DataControl.Instance.data.pumpSpeed_1);
+        Assert.Equal(20, DataControl.Instance.data.pumpSpeed_2);
+        device.SetReading(0, 10);
+        Session.Run("frame 100");
+        Assert.Equal(10, DataControl.Instance.data.pumpSpeed_1);
+        Assert.InRange(Num(B + "rukouInput"), 20.75f * 30 / 60, 20.75f * 30 / 60 + 0.1f);
+        device.Stop();
     }
 
     [Fact]
