@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -70,8 +71,8 @@ public class DcsTests : IDisposable
         Assert.Equal(new[] { "请在DCS创建房间" }, Rooms());
 
         sql.AddTeam("127.0.0.1 old");
-        sql.Run("UPDATE MultiUser_Teams SET CreateTime = '2000-01-01'");
-        sql.Run("UPDATE MultiUser_Teams SET TeamState = 'WORKING' WHERE ID = @id", new[] { new System.Collections.Generic.KeyValuePair<string, object>("@id", sql.AddTeam("127.0.0.1 busy")) });
+        sql.Run("UPDATE MultiUser_Teams SET CreateTime = @t", new Dictionary<string, object> { ["@t"] = "2000-01-01" });
+        sql.Run("UPDATE MultiUser_Teams SET TeamState = @s WHERE ID = @id", new Dictionary<string, object> { ["@s"] = "WORKING", ["@id"] = sql.AddTeam("127.0.0.1 busy") });
         long id = sql.AddTeam("127.0.0.1 dcs");
         Session.Run("frame 60", "click " + Ui + "Refresh");
         Assert.Equal(new[] { "127.0.0.1 dcs: " + id.ToString().PadLeft(10) }, Rooms());
@@ -81,7 +82,7 @@ public class DcsTests : IDisposable
     public void JoinChecksTheNameClaimsTheFirstFreeOuterSlotAndSavesTheAddress()
     {
         long id = sql.AddTeam("127.0.0.1 dcs");
-        sql.Run("UPDATE MultiUser_Teams SET WC1 = 'other w0'");
+        sql.Run("UPDATE MultiUser_Teams SET WC1 = @w", new Dictionary<string, object> { ["@w"] = "other w0" });
         Connect(sql.Port);
         Session.Run("click " + Ui + "LoginBtn");
         Hint("外操信息不能为空");

@@ -257,8 +257,9 @@ public class DcsValveTests : IDisposable
     public void SectionsAreListedForTheProjectAndKeptPerMember()
     {
         var db = Db();
-        var p = new[] { new KeyValuePair<string, object>("@p", "3a6c5704-5404-4a8c-9847-024c00ee9345") };
-        sql.Run("INSERT INTO WorkSection VALUES ('s2', 2, '二区', @p), ('s1', 1, '一区', @p), ('x', 0, '别的', 'x')", p);
+        const string P = "3a6c5704-5404-4a8c-9847-024c00ee9345";
+        foreach (var (key, n, name, project) in new[] { ("s2", 2, "二区", P), ("s1", 1, "一区", P), ("x", 0, "别的", "x") })
+            sql.Run("INSERT INTO WorkSection VALUES (@id, @n, @name, @p)", new Dictionary<string, object> { ["@id"] = key, ["@n"] = n, ["@name"] = name, ["@p"] = project });
         Assert.Equal(new[] { "一区", "二区" }, Rows(db.GetWorkSections()).Select(r => r[1]));
         string id = sql.AddTeam("127.0.0.1 dcs").ToString();
         db.UpdateMultiUserWC12345("w3", id, 3);
@@ -272,9 +273,9 @@ public class DcsValveTests : IDisposable
     public void TapCountsCountTheProjectsTapsOncePerNameAndKind()
     {
         var db = Db();
-        sql.Run("INSERT INTO AutoTapEntity VALUES ('A1', 'p1'), ('A2', 'p1'), ('A3', 'p2')");
-        sql.Run("INSERT INTO HandTapEntity VALUES ('V101', 'p1'), ('V101', 'p1'), ('V102', 'p2')");
-        sql.Run("INSERT INTO SensorEntity VALUES ('V101', 'p1')");
+        foreach (var (table, name, project) in new[] { ("AutoTapEntity", "A1", "p1"), ("AutoTapEntity", "A2", "p1"), ("AutoTapEntity", "A3", "p2"),
+            ("HandTapEntity", "V101", "p1"), ("HandTapEntity", "V101", "p1"), ("HandTapEntity", "V102", "p2"), ("SensorEntity", "V101", "p1") })
+            sql.Run("INSERT INTO " + table + " VALUES (@name, @p)", new Dictionary<string, object> { ["@name"] = name, ["@p"] = project });
         Assert.Equal("2", db.GetAutoTapCount("p1"));
         Assert.Equal("2", db.GetHandTapCount("p1"));
     }
