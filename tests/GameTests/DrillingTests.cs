@@ -95,6 +95,19 @@ public class DrillingTests
     }
 
     [Fact]
+    public void GameControllerStickRaisesTheHookAsTheKeyboardAxisDoesAndItsButtonsBrakeAndSoundTheHorn()
+    {
+        Start("起钻", "HangShank");
+        Session.Run("axis LeftStickY 1", "frame 200");
+        Assert.Equal("26.92", Field(B + "youcheHeightInputField"));
+        Session.Run("axis Action1 1", "frame 100");
+        Assert.Equal("26.92", Field(B + "youcheHeightInputField"));
+        Assert.DoesNotContain("气喇叭响", Session.Log);
+        Session.Run("axis Action3 1", "frame");
+        Assert.Contains("气喇叭响", Session.Log);
+    }
+
+    [Fact]
     public void ConsoleHardwareSetsThePumpSpeeds()
     {
         var device = new ConsoleDevice(0);
