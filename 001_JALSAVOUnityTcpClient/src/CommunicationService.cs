@@ -100,8 +100,9 @@ namespace JALSAVO.UnityTcpClient
             foreach (var uCommand in commandList)
             {
                 var command = uCommand as UnitySearchDCSCommand;
-                // Packets that are not search replies, or that carry no server info, are skipped.
-                if (command == null || command.DCSServerInfo == null)
+                // Packets that are not search replies, or that carry no server info (a request's is
+                // empty, and the caller's own broadcast comes back here), are skipped.
+                if (command == null || command.DCSServerInfo == null || command.DCSServerInfo.ProjectInfoID == Guid.Empty)
                     continue;
                 command.DCSServerInfo.DCSServerIP = e.RemoteEP.Address.ToString();
                 command.DCSServerInfo.Timestamp = DateTime.Now;

@@ -155,7 +155,8 @@ namespace JALSAVO.UnityTcpClient
 
         /// <summary>
         /// A read may hold part of a packet or several packets, and they are passed on unchanged.
-        /// Zero bytes or a read error is treated as a disconnect.
+        /// Zero bytes or a read error is treated as a disconnect; a connection that is no longer the
+        /// current one leaves Connected alone.
         /// </summary>
         private void asyncCallbackReadData(IAsyncResult ar)
         {
@@ -173,7 +174,8 @@ namespace JALSAVO.UnityTcpClient
             if (recv == 0)
             {
                 //断开连接
-                Connected = false;
+                if (state.Client == tcpClient)
+                    Connected = false;
                 state.Close();
                 return;
             }

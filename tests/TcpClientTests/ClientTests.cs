@@ -142,7 +142,22 @@ public class ClientTests
         Assert.False(service.GetPFDValue("FIC101", PFDValueType.OP, ref v));
         Assert.Equal(new[] { "错误:用户没有登录!", "错误:用户没有登录!", "错误:用户没有登录!",
             "错误:没有与DCS建立连接。", "错误:没有与DCS建立连接。" }, errors);
-        Thread.Sleep(200);
+    }
+
+    [Fact]
+    public void ReconnectsRightAfterADisconnect()
+    {
+        for (int i = 0; i < 10; i++)
+        {
+            LogIn();
+            service.Disconnect();
+            service.Connect("127.0.0.1", server.Port);
+            Assert.True(Until(() => service.Connected));
+            Thread.Sleep(50);
+            Assert.True(service.Connected);
+            service.Login("driller");
+            Assert.Equal(UnityLoginState.Login, service.LoginState);
+        }
     }
 
     [Fact]
@@ -154,7 +169,8 @@ public class ClientTests
 
     /// <summary>
     /// The reply path of SearchDCS without a broadcast: replies sent to 127.0.0.1:5688 from two
-    /// addresses. The broadcast itself is tested in network namespaces below.
+    /// addresses, after a request (empty server info) that is not listed. The broadcast itself is
+    /// tested in network namespaces below.
     /// </summary>
     [Fact]
     public void KeepsOneServerPerIPRefreshedAndDropsIt5sAfterItsLastReply()
@@ -164,9 +180,11 @@ public class ClientTests
         var target = new IPEndPoint(IPAddress.Loopback, 5688);
         Action<UdpClient, string> reply = (udp, name) =>
         {
-            var data = UnityProtocol.Resolve(new UnitySearchDCSCommand { DCSServerInfo = new DCSServerInfo { ProjectName = name } });
+            var data = UnityProtocol.Resolve(new UnitySearchDCSCommand { DCSServerInfo = new DCSServerInfo { ProjectInfoID = Guid.Parse(Project), ProjectName = name } });
             udp.Send(data, data.Length, target);
         };
+        var request = UnityProtocol.Resolve(new UnitySearchDCSCommand());
+        two.Send(request, request.Length, target);
         reply(one, "A");
         Assert.True(Until(() => service.GetDCSServerList().Length == 1));
         var first = service.GetDCSServerList()[0].Timestamp;
@@ -184,8 +202,7 @@ public class ClientTests
 
     /// <summary>
     /// The example against the stand-in, each in a network namespace of its own (netns-run.sh), so
-    /// SearchDCS broadcasts only there. Where namespaces cannot be made (exit 77), the reply path
-    /// test above stands in.
+    /// SearchDCS broadcasts only there. CI runs as root with iproute2, so namespaces can be made.
     /// </summary>
     [Fact]
     public void ExampleFindsTheStandInBySearchDCSInNamespaces()
@@ -197,12 +214,12 @@ public class ClientTests
             Path.Combine(AppContext.BaseDirectory, "DcsServer.dll"), Path.Combine(AppContext.BaseDirectory, "example.dll") }, RedirectStandardOutput = true });
         var output = run.StandardOutput.ReadToEnd();
         run.WaitForExit();
-        if (run.ExitCode == 77)
-            return;
+        Assert.True(run.ExitCode != 77, "netns-run.sh could not make network namespaces (exit 77)");
         Assert.Contains("LoginState: Login, UserInfo: driller " + Project, output);
         Assert.Contains("GetPFDValue FIC101 PV: True 12.3", output);
         Assert.Contains("ReceivedTalkData: 司钻: 已关井", output);
         Assert.Contains("Detect 10.203.0.1: True", output);
         Assert.Contains("DCS server: 10.203.0.1 钻井井控 钻井液 dcs", output);
+        Assert.DoesNotContain("DCS server: 10.203.0.2", output);
     }
 }
