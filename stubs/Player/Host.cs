@@ -94,11 +94,17 @@ public static class Host
         return !Engine.QuitRequested;
     }
 
-    /// <summary>Echoes a command, runs it and prints its error, if any; returns false on quit.</summary>
+    /// <summary>Echoes a command, runs it and prints its error, if any; returns false on quit. An exception
+    /// thrown in the game's code is logged as Unity logs it, and the game goes on.</summary>
     public static bool Echo(string line)
     {
         if (line.Trim().Length > 0) Console.WriteLine("> " + line.Trim());
         try { return Run(line); }
+        catch (Exception e) when (FromGame(e is TargetInvocationException t ? t.InnerException : e) is Exception g)
+        {
+            Engine.LogException(g);
+            return true;
+        }
         catch (Exception e) when (e is ArgumentException || e is InvalidOperationException || e is FormatException
                                   || e is IOException || e is ArgumentOutOfRangeException || e is IndexOutOfRangeException)
         {
@@ -106,6 +112,9 @@ public static class Host
             return true;
         }
     }
+
+    /// <summary>The exception if the game's code threw it (a frame of the game's assembly is on its stack), else null.</summary>
+    static Exception FromGame(Exception e) => new System.Diagnostics.StackTrace(e).GetFrames().Any(f => f.GetMethod()?.DeclaringType?.Assembly == typeof(GameInit).Assembly) ? e : null;
 
     static void Add(string path, string type)
     {
@@ -211,6 +220,7 @@ public static class Host
         }
         if (message.StartsWith("OnMouse") || message.StartsWith("OnApplication") || message == "Reset")
         {
+            if (message.StartsWith("OnMouse") && !Engine.TakesMouse(go)) throw new InvalidOperationException(go.name + " takes no mouse messages: inactive, or no enabled collider");
             Engine.SendMessage(go, message, message.StartsWith("OnApplication") ? (object)true : null);
             return;
         }

@@ -131,12 +131,15 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Unity sends OnMouse* only to an active object with an enabled collider.</summary>
+        public static bool TakesMouse(GameObject go) => go && go.activeInHierarchy && go.GetComponent<Collider>() is Collider c && c.enabled;
+
         static void MouseMessages()
         {
-            var p = Pointed ? Pointed : null;
+            var p = TakesMouse(Pointed) ? Pointed : null;
             if (hovered != p)
             {
-                if (hovered) SendMessage(hovered, "OnMouseExit", null);
+                if (hovered && hovered.activeInHierarchy) SendMessage(hovered, "OnMouseExit", null);
                 if (p) SendMessage(p, "OnMouseEnter", null);
                 hovered = p;
             }
@@ -228,6 +231,7 @@ namespace UnityEngine
                 behaviours.Add(mb);
                 Sync(mb);
             }
+            (c as Video.VideoPlayer)?.Sync();
             return c;
         }
 
@@ -292,7 +296,10 @@ namespace UnityEngine
         static void SyncTree(GameObject go)
         {
             foreach (var t in Walk(go.transform).ToArray())
+            {
                 foreach (var mb in t.gameObject.GetComponents<MonoBehaviour>()) Sync(mb);
+                foreach (var v in t.gameObject.GetComponents<Video.VideoPlayer>()) v.Sync();
+            }
         }
 
         internal static void SetActive(GameObject go, bool value, bool force = false)
@@ -305,6 +312,7 @@ namespace UnityEngine
         internal static void EnabledChanged(Behaviour b)
         {
             if (b is MonoBehaviour mb) Sync(mb);
+            (b as Video.VideoPlayer)?.Sync();
         }
 
         internal static void SetParent(Transform t, Transform p, bool worldPositionStays)
@@ -675,10 +683,10 @@ namespace UnityEngine
                 foreach (var x in arr) list.Add(x);
                 return list;
             }
-            if (type == typeof(Events.UnityEvent))
+            if (typeof(Events.UnityEvent).IsAssignableFrom(type))
             {
                 // "PATH Component.Method": a persistent call, as the scene wires it
-                var e = new Events.UnityEvent();
+                var e = (Events.UnityEvent)Activator.CreateInstance(type);
                 int sp = text.LastIndexOf(' '), dot = text.LastIndexOf('.');
                 var target = FindPath(text.Substring(0, sp))?.GetComponent(ComponentType(text.Substring(sp + 1, dot - sp - 1))) ?? throw new ArgumentException("no component at " + text);
                 e.AddListener((Events.UnityAction)Delegate.CreateDelegate(typeof(Events.UnityAction), target, text.Substring(dot + 1)));

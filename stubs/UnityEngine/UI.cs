@@ -291,6 +291,14 @@ namespace UnityEngine.Video
             return isPlaying;
         }
         public void Stop() { isPlaying = false; time = 0; }
+        bool wasEnabled;
+        /// <summary>Engine: the player's object or enabled state changed; Unity plays on enable when playOnAwake is set.</summary>
+        internal void Sync()
+        {
+            bool on = isActiveAndEnabled && gameObject.InScene;
+            if (on && !wasEnabled && playOnAwake) Play();
+            wasEnabled = on;
+        }
         public bool IsAudioTrackEnabled(ushort track) => !audioTracks.TryGetValue(track, out var on) || on;
         public void EnableAudioTrack(ushort track, bool on) => audioTracks[track] = on;
         public void SetTargetAudioSource(ushort track, AudioSource source) { }

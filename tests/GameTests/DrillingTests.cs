@@ -81,6 +81,9 @@ public class DrillingTests
         Session.Run("frame 30");
         Assert.Equal("3021.50", Field(T + "井下滞留钻具总长度"));
         Assert.Equal("28.50", Field(T + "大钩吊挂钻具总长度"));
+        Session.Run("type \"" + T + "zuanjuInputField\" 钻杆X");
+        Assert.True(Host.Echo("click \"" + T + "zuanjuInputField/钻进接立根\""));
+        Assert.Contains(Session.Log, l => l.StartsWith("Error: KeyNotFoundException"));
 
         Session.Run("toggle \"" + Z + "bengselectParent/beng1\" off");
         Click(Z + "addbeng1volumBtn");
@@ -154,7 +157,7 @@ public class DrillingTests
         Assert.True(Session.Shown("效果/井喷") && Session.Shown("效果/人员撤离"));
         Session.Run("frame 510");
         Assert.True(Session.Shown("效果/back"));
-        Session.Run("call 效果 GameControler.Back2Main", "frame");
+        Session.Run("click 效果/back", "frame");
         Assert.Null(Session.Find("司钻"));
     }
 

@@ -285,7 +285,7 @@ public class EquipmentTests
             "add ~Bar Slider", "add ~Player PlayVideoOnUGUI", "set ~Player PlayVideoOnUGUI.pl ~Btn",
             "set ~Player PlayVideoOnUGUI.sp play;pause", "set ~Player PlayVideoOnUGUI.sli ~Bar");
         var player = Get<VideoPlayer>("V/Player");
-        Session.Run("call V/Player VideoPlayer.Play", "frame 110", U + "play", "frame 100");
+        Session.Run("frame 110", U + "play", "frame 100");
         Assert.Equal("pause", Get<Image>("V/Btn").sprite.name);
         Session.Run(U + "qianjin", U + "qianjin", U + "houtui", "frame");
         Assert.Equal(4.2, player.time, 3);

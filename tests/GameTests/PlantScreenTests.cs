@@ -134,7 +134,7 @@ public class PlantScreenTests
         SceneManager.LoadScene("yanchijiaohua");
         Session.Run("frame");
         foreach (var o in new[] { "A", "B" })
-            Session.Run($"add {o} MeshRenderer", $"add {o}/Part/Bolt MeshRenderer", $"add {o} MouseEvent_Color");
+            Session.Run($"add {o} MeshRenderer", $"add {o} BoxCollider", $"add {o}/Part/Bolt MeshRenderer", $"add {o} MouseEvent_Color");
         Session.Run("frame", "send A OnMouseDown", "send B OnMouseDown");
         Color C(string p) => Session.Find(p).GetComponent<Renderer>().material.color;
         Assert.Equal(Color.white, C("A/Part/Bolt"));

@@ -267,25 +267,28 @@ public class WalkTests
         Assert.Equal(new Vector3(1, 2, 3), T("灭火/Camera").position);
 
         Session.Run("add Fire/Burning GameObject", "add Fire/Out GameObject", "active Fire/Out off", "add PipeWrench Animation",
-            "add PipeWrench BoxCollider", "add PipeWrench guanqian", "set PipeWrench guanqian.huozai Fire/Burning;Fire/Out",
+            "set PipeWrench Animation.clip Wrench", "add PipeWrench BoxCollider", "add PipeWrench guanqian", "set PipeWrench guanqian.huozai Fire/Burning;Fire/Out",
             "set PipeWrench guanqian.anim PipeWrench", "set PipeWrench guanqian.box PipeWrench", "frame", "send PipeWrench OnMouseDown");
         Assert.False(guanqian.wanbool || Session.Shown("Fire/Out"));
         Session.Run("set - ShiYanBuZhou.buzhou 10", "send PipeWrench OnMouseDown", "send 管钳 OnMouseDown");
         Assert.True(guanqian.wanbool && Session.Shown("Fire/Out") && !Session.Shown("Fire/Burning") && !C<BoxCollider>("PipeWrench").enabled);
         Assert.False(Session.Shown("管钳"));
+        Session.Run("frame 60", "point PipeWrench", "button 0 down", "frame", "button 0 up", "point");
+        Assert.False(C<Animation>("PipeWrench").isPlaying);
+        Assert.Throws<System.InvalidOperationException>(() => Session.Run("send PipeWrench OnMouseDown"));
 
-        Session.Run("add Switch/Spotlight GameObject", "active Switch/Spotlight off", "add Shade GameObject", "add Switch kaiguan",
+        Session.Run("add Switch/Spotlight GameObject", "active Switch/Spotlight off", "add Shade GameObject", "add Switch BoxCollider", "add Switch kaiguan",
             "set Switch kaiguan.dengobj Shade", "frame");
         Assert.False(C<kaiguan>("Switch").dengguang);
         Session.Run("send Switch OnMouseDown", "frame");
         Assert.True(C<kaiguan>("Switch").dengguang && !Session.Shown("Shade"));
 
-        Session.Run("add Door kaimen1", "send Door OnMouseDown");
+        Session.Run("add Door BoxCollider", "add Door kaimen1", "send Door OnMouseDown");
         Assert.Equal(62.4f, T("Door").eulerAngles.y, 1);
         Session.Run("send Door OnMouseDown");
         Assert.Equal(180, T("Door").eulerAngles.y, 1);
 
-        Session.Run("add Hint GameObject", "active Hint off", "add Speaker JianYuanYin", "set Speaker JianYuanYin.tishi Hint", "frame",
+        Session.Run("add Hint GameObject", "active Hint off", "add Speaker BoxCollider", "add Speaker JianYuanYin", "set Speaker JianYuanYin.tishi Hint", "frame",
             "send Speaker OnMouseDown");
         Assert.True(Session.Shown("Hint"));
 
