@@ -369,8 +369,9 @@ namespace JALSAVO.UnityTcpClient
             command.UserInfo = UserInfo;
             command.LoginState = UnityLoginState.Logout;
             byte[] data = UnityProtocol.Resolve(command);
-            communicator.Send(data);
+            // Cleared before sending, as in Login, so that a quick reply is not lost.
             loginFlag = false;
+            communicator.Send(data);
             for (int i = 0; i < 200; i++)
             {
                 Thread.Sleep(10);
