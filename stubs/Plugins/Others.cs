@@ -13,14 +13,12 @@ namespace HighlightingSystem
         public float flashingFrequency;
 
         public void ConstantOnImmediate(Color color) { constant = true; constantColor = color; }
-        public void ConstantOff() { constant = false; }
         public void FlashingOn(Color color1, Color color2, float freq)
         {
             flashing = true; flashingColorMin = color1; flashingColorMax = color2; flashingFrequency = freq;
         }
         public void FlashingOff() { flashing = false; }
         public void OccluderOn() { occluder = true; }
-        public void OccluderOff() { occluder = false; }
         public void SeeThroughOn() { seeThrough = true; }
         public void SeeThroughOff() { seeThrough = false; }
     }
@@ -47,7 +45,7 @@ namespace Paroxe.PdfRenderer
 namespace Mogoson.UCamera
 {
     /// <summary>Orbit camera: plain stand-in.</summary>
-    public class AroundAlignCamera : MonoBehaviour { public Transform target; }
+    public class AroundAlignCamera : MonoBehaviour { }
 
     /// <summary>Mouse pan camera: keeps its aim.</summary>
     public class MouseTranslate : MonoBehaviour { public Transform aimTrans; }

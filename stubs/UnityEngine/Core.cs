@@ -14,21 +14,17 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; } = frameDelta;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float fixedTime { get; internal set; }
-        public static float unscaledDeltaTime => frameDelta;
-        public static float timeScale { get; set; } = 1;
         public static float realtimeSinceStartup => time;
-        public static float timeSinceLevelLoad => time;
         public static int frameCount { get; internal set; }
-        internal static void Reset() { time = 0; fixedTime = 0; frameCount = 0; deltaTime = frameDelta; timeScale = 1; }
+        internal static void Reset() { time = 0; fixedTime = 0; frameCount = 0; deltaTime = frameDelta; }
     }
 
     public enum KeyCode
     {
-        None, Backspace, Tab, Return, Escape, Space,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        KeypadEnter, UpArrow, DownArrow, RightArrow, LeftArrow, LeftShift, RightShift, LeftControl, RightControl,
-        Mouse0, Mouse1, Mouse2
+        Return, Space,
+        A, C, D, E, F, G, J, K, L, Q, S, W,
+        KeypadEnter, UpArrow, DownArrow, RightArrow, LeftArrow, LeftShift,
+        Mouse0, Mouse1
     }
 
     /// <summary>Input state is set by the host (keys, axes, mouse) and read by the game.</summary>
@@ -38,17 +34,14 @@ namespace UnityEngine
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         public static Vector3 mousePosition { get; set; }
         public static bool anyKey => held.Count > 0;
-        public static bool anyKeyDown => down.Count > 0;
         public static bool GetKey(KeyCode k) => held.Contains(k);
         public static bool GetKeyDown(KeyCode k) => down.Contains(k);
-        public static bool GetKeyUp(KeyCode k) => up.Contains(k);
         public static bool GetMouseButton(int b) => held.Contains(KeyCode.Mouse0 + b);
         public static bool GetMouseButtonDown(int b) => down.Contains(KeyCode.Mouse0 + b);
         public static bool GetMouseButtonUp(int b) => up.Contains(KeyCode.Mouse0 + b);
         public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0;
-        public static float GetAxisRaw(string name) => GetAxis(name);
 
-        /// <summary>Host: presses or releases a key or mouse button (Mouse0..Mouse2).</summary>
+        /// <summary>Host: presses or releases a key or mouse button (Mouse0 + its number).</summary>
         public static void SetKey(KeyCode k, bool pressed)
         {
             if (pressed && held.Add(k)) down.Add(k);
@@ -60,8 +53,8 @@ namespace UnityEngine
         internal static void Reset() { held.Clear(); down.Clear(); up.Clear(); axes.Clear(); mousePosition = Vector3.zero; }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
@@ -69,9 +62,7 @@ namespace UnityEngine
         public static string streamingAssetsPath { get; internal set; } = "";
         public static string persistentDataPath { get; internal set; } = "";
         public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;
-        public static bool isEditor => false;
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static int targetFrameRate { get; set; }
         public static void Quit() { Debug.Log("Application.Quit"); Engine.QuitRequested = true; }
         [Obsolete("Use SceneManager.LoadScene")]
         public static void LoadLevel(string name) => SceneManagement.SceneManager.LoadScene(name);
@@ -81,7 +72,6 @@ namespace UnityEngine
     {
         public static int width { get; set; } = 1920;
         public static int height { get; set; } = 1080;
-        public static bool fullScreen { get; set; }
     }
 
     public static class Debug
@@ -89,15 +79,9 @@ namespace UnityEngine
         /// <summary>Where log lines go (the console; tests may read it).</summary>
         public static Action<string> Sink = Console.WriteLine;
         public static void Log(object message) => Sink(message?.ToString() ?? "Null");
-        public static void Log(object message, Object context) => Log(message);
         public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-        public static void LogWarning(object message) => Sink("Warning: " + (message?.ToString() ?? "Null"));
         public static void LogError(object message) => Sink("Error: " + (message?.ToString() ?? "Null"));
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
-        public static void LogException(Exception e) => Engine.LogException(e);
         public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
 
@@ -108,12 +92,6 @@ namespace UnityEngine
         public static bool HasKey(string key) => values.ContainsKey(key);
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string def) => values.TryGetValue(key, out var v) ? v as string ?? def : def;
-        public static void SetString(string key, string value) => values[key] = value;
-        public static int GetInt(string key, int def = 0) => values.TryGetValue(key, out var v) && v is int i ? i : def;
-        public static void SetInt(string key, int value) => values[key] = value;
-        public static float GetFloat(string key, float def = 0) => values.TryGetValue(key, out var v) && v is float f ? f : def;
-        public static void SetFloat(string key, float value) => values[key] = value;
-        public static void DeleteKey(string key) => values.Remove(key);
         public static void DeleteAll() => values.Clear();
         public static void Save() { }
     }
@@ -123,7 +101,6 @@ namespace UnityEngine
         public TextAsset() { }
         public TextAsset(string text) { this.text = text; }
         public string text { get; private set; } = "";
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
     }
 
     /// <summary>Loads from every Resources folder of the parts (Engine.ResourceFolders): a TextAsset from a
@@ -134,7 +111,6 @@ namespace UnityEngine
         internal static readonly Dictionary<(string, Type), Object> cache = new Dictionary<(string, Type), Object>();
 
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-        public static Object Load(string path) => Load(path, typeof(Object));
         public static Object Load(string path, Type type)
         {
             if (cache.TryGetValue((path, type), out var hit)) return hit;
@@ -153,7 +129,6 @@ namespace UnityEngine
             if (result != null) cache[(path, type)] = result;
             return result;
         }
-        public static T[] LoadAll<T>(string path) where T : Object => new T[0];
     }
 
     /// <summary>Reads prefabs in plain form: one line per object, its path below the root ('.' is the root,
@@ -213,28 +188,18 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
 
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum CursorMode { Auto }
     public static class Cursor
     {
         public static Texture2D texture { get; private set; }
-        public static bool visible { get; set; } = true;
         public static void SetCursor(Texture2D tex, Vector2 hotspot, CursorMode mode) { texture = tex; }
     }
 
     public struct LayerMask
     {
         static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-        public int value;
-        public static implicit operator int(LayerMask m) => m.value;
-        public static implicit operator LayerMask(int v) => new LayerMask { value = v };
         public static int NameToLayer(string name)
         {
             int i = names.IndexOf(name);
@@ -278,10 +243,7 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool IsValid() => name != null;
     }
-
-    public enum LoadSceneMode { Single, Additive }
 
     /// <summary>A load destroys the scene's objects but DontDestroyOnLoad ones at the start of the next
     /// frame and sets the active scene's name; scene content itself is not here. Index 0 is "Login".</summary>
@@ -291,7 +253,6 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string name) => Engine.RequestLoad(name);
         public static void LoadScene(int index) => Engine.RequestLoad(index == 0 ? "Login" : index.ToString());
         public static AsyncOperation LoadSceneAsync(string name) => Engine.RequestLoad(name);
-        public static AsyncOperation LoadSceneAsync(int index) => Engine.RequestLoad(index == 0 ? "Login" : index.ToString());
     }
 }
 

@@ -634,11 +634,6 @@ namespace UnityEngine
             coroutines.Remove(co);
         }
 
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (var co in coroutines.Where(c => c.owner == owner && c.stack.Contains(routine)).ToArray()) StopCoroutine(co);
-        }
-
         internal static void StopAllCoroutines(MonoBehaviour owner)
         {
             foreach (var co in coroutines.Where(c => c.owner == owner).ToArray()) StopCoroutine(co);
@@ -646,11 +641,6 @@ namespace UnityEngine
 
         internal static void Invoke(MonoBehaviour target, string method, float time, float repeat)
             => invocations.Add(new Invocation { target = target, method = method, due = Time.time + time, repeat = repeat });
-
-        internal static void CancelInvoke(MonoBehaviour target, string method)
-            => invocations.RemoveAll(i => i.target == target && (method == null || i.method == method));
-
-        internal static bool IsInvoking(MonoBehaviour target, string method) => invocations.Any(i => i.target == target && i.method == method);
 
         static void RunInvocations()
         {

@@ -16,81 +16,54 @@ namespace UnityEngine
         [SerializeField] Color m_Color = Color.white;
         public Shader shader;
         public Material(Shader shader) { this.shader = shader; name = shader ? shader.name : "Material"; }
-        public Material(Material source) { shader = source.shader; m_Color = source.m_Color; name = source.name; }
         Material() { }
         public Color color { get => m_Color; set => m_Color = value; }
-        public Texture mainTexture { get; set; }
         public bool SetPass(int pass) => true;
-        public void SetColor(string prop, Color c) { if (prop == "_Color") m_Color = c; }
-        public Color GetColor(string prop) => m_Color;
     }
 
-    public class Texture : Object { public int width, height; }
-    public class Texture2D : Texture
-    {
-        public Texture2D() { }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-    }
+    public class Texture : Object { }
+    public class Texture2D : Texture { }
 
     public class Sprite : Object
     {
         public Rect rect { get; set; } = new Rect(0, 0, 100, 100);
-        public Texture2D texture { get; set; }
     }
 
-    public class Mesh : Object
-    {
-        public Vector3[] vertices = new Vector3[0];
-        public int[] triangles = new int[0];
-        public string nameOfMesh => name;
-    }
+    public class Mesh : Object { }
 
     public class MeshFilter : Component
     {
         [SerializeField] Mesh m_Mesh;
         public Mesh mesh { get => m_Mesh; set => m_Mesh = value; }
-        public Mesh sharedMesh { get => m_Mesh; set => m_Mesh = value; }
     }
 
     public class Renderer : Component
     {
         [SerializeField] Material[] m_Materials = { new Material((Shader)null) };
-        public bool enabled = true;
         public Material material { get => m_Materials.Length > 0 ? m_Materials[0] : null; set { if (m_Materials.Length == 0) m_Materials = new Material[1]; m_Materials[0] = value; } }
-        public Material sharedMaterial { get => material; set => material = value; }
         public Material[] materials { get => (Material[])m_Materials.Clone(); set => m_Materials = (Material[])value.Clone(); }
-        public Material[] sharedMaterials { get => materials; set => materials = value; }
     }
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { }
 
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
     }
-    public class BoxCollider : Collider
-    {
-        public Vector3 center, size = Vector3.one;
-    }
-    public class MeshCollider : Collider { }
+    public class BoxCollider : Collider { }
 
     /// <summary>Moves by what it is asked, without collisions.</summary>
     public class CharacterController : Collider
     {
-        public bool isGrounded => true;
         public bool SimpleMove(Vector3 speed)
         {
             transform.position += new Vector3(speed.x, 0, speed.z) * Time.deltaTime;
             return true;
         }
-        public void Move(Vector3 motion) => transform.position += motion;
     }
 
     public class Camera : Behaviour
     {
-        public float nearClipPlane = 0.3f, farClipPlane = 1000f, fieldOfView = 60f, orthographicSize = 5f, depth;
-        public bool orthographic;
+        public float nearClipPlane = 0.3f;
         public static Camera main
         {
             get
@@ -107,18 +80,9 @@ namespace UnityEngine
             var l = Quaternion.Inverse(transform.rotation) * (p - transform.position);
             return new Vector3(l.x + Screen.width / 2f, l.y + Screen.height / 2f, l.z);
         }
-        public Vector3 ViewportToWorldPoint(Vector3 p) => ScreenToWorldPoint(new Vector3(p.x * Screen.width, p.y * Screen.height, p.z));
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-    public class Canvas : Behaviour
-    {
-        public RenderMode renderMode;
-        public Camera worldCamera;
-        public int sortingOrder;
-    }
-
-    public class Light : Behaviour { public float intensity = 1; public Color color = Color.white; }
+    public class Canvas : Behaviour { }
 
     public static class RenderSettings
     {
@@ -146,7 +110,6 @@ namespace UnityEngine
         [SerializeField] AnimationClip m_Clip;
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         AnimationState current;
-        public bool playAutomatically = true;
         public AnimationClip clip { get => m_Clip; set => m_Clip = value; }
         public bool isPlaying { get; private set; }
         public AnimationState this[string name]
@@ -159,7 +122,6 @@ namespace UnityEngine
         }
         public bool Play() => clip != null && Play(clip.name);
         public bool Play(string name) { current = this[name]; current.enabled = true; isPlaying = true; Engine.Play(this); return true; }
-        public void Stop() { isPlaying = false; }
         internal override bool Advance(float deltaTime)
         {
             if (!isPlaying) return false;
@@ -167,7 +129,6 @@ namespace UnityEngine
             if (current.time <= 0 || current.time >= current.length) { current.time = 0; current.enabled = isPlaying = false; }
             return isPlaying;
         }
-        public void AddClip(AnimationClip c, string name) { states[name] = new AnimationState { name = name, clip = c }; }
         public System.Collections.IEnumerator GetEnumerator() => states.Values.GetEnumerator();
     }
 
@@ -175,40 +136,27 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public float speed = 1;
         public void SetBool(string name, bool value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
-        public void SetFloat(string name, float value) => parameters[name] = value;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0;
-        public void SetInteger(string name, int value) => parameters[name] = value;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
-        public void SetTrigger(string name) => parameters[name] = true;
-        public void Play(string stateName) => parameters["state"] = stateName;
     }
 
-    public class AudioClip : Object { public float length = 1; }
+    public class AudioClip : Object { }
 
     /// <summary>Keeps its clip, time and playing flag; no sound is made.</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float time, volume = 1;
-        public bool loop, playOnAwake = true, mute;
+        public float time;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = clip != null; }
         public void Stop() { isPlaying = false; time = 0; }
-        public void Pause() { isPlaying = false; }
-        public void PlayOneShot(AudioClip c) { }
     }
 
     public static class GL
     {
-        public const int LINES = 1, TRIANGLES = 4, QUADS = 7;
+        public const int LINES = 1;
         public static void Begin(int mode) { }
         public static void End() { }
-        public static void Vertex3(float x, float y, float z) { }
-        public static void Vertex(Vector3 v) { }
-        public static void Color(Color c) { }
         public static void LoadOrtho() { }
         public static void PushMatrix() { }
         public static void PopMatrix() { }
@@ -218,13 +166,9 @@ namespace UnityEngine
     public static class GUI
     {
         public static void Label(Rect position, string text) { }
-        public static bool Button(Rect position, string text) => text == Engine.GuiPressed;
     }
     public static class GUILayout
     {
         public static bool Button(string text, params GUILayoutOption[] options) => text == Engine.GuiPressed;
-        public static void Label(string text, params GUILayoutOption[] options) { }
-        public static GUILayoutOption Width(float w) => new GUILayoutOption();
-        public static GUILayoutOption Height(float h) => new GUILayoutOption();
     }
 }

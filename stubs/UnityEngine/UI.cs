@@ -10,24 +10,17 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     public abstract class UnityEventBase
     {
         protected readonly List<Delegate> listeners = new List<Delegate>();
         public void RemoveAllListeners() => listeners.Clear();
-        public int GetListenerCount() => listeners.Count;
-        protected void Raise(params object[] args)
-        {
-            foreach (var l in listeners.ToArray()) l.DynamicInvoke(args);
-        }
     }
 
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void Invoke() { foreach (UnityAction l in listeners.ToArray()) l(); }
     }
 
@@ -35,7 +28,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> l in listeners.ToArray()) l(arg0); }
     }
 }
@@ -54,11 +46,9 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left, Right, Middle }
-        public Vector2 position, delta, pressPosition, scrollDelta;
-        public InputButton button;
-        public Camera pressEventCamera, enterEventCamera;
-        public GameObject pointerEnter, pointerPress, pointerDrag;
+        public Vector2 position;
+        public Camera pressEventCamera;
+        public GameObject pointerEnter, pointerPress;
         public RaycastResult pointerCurrentRaycast, pointerPressRaycast;
         public PointerEventData(EventSystem eventSystem) { }
     }
@@ -68,7 +58,6 @@ namespace UnityEngine.EventSystems
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
     public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
@@ -84,7 +73,6 @@ namespace UnityEngine.EventSystems
             set => fallback = value;
         }
         public GameObject currentSelectedGameObject { get; private set; }
-        public void SetSelectedGameObject(GameObject go) => currentSelectedGameObject = go;
         public bool IsPointerOverGameObject() => Engine.Pointed && Engine.Pointed.transform is RectTransform;
     }
 }
@@ -95,8 +83,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] Color m_Color = Color.white;
         public virtual Color color { get => m_Color; set => m_Color = value; }
-        public bool raycastTarget = true;
-        public RectTransform rectTransform => transform as RectTransform;
     }
     public abstract class MaskableGraphic : Graphic { }
 
@@ -104,32 +90,21 @@ namespace UnityEngine.UI
     {
         [SerializeField] string m_Text = "";
         public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
-        public int fontSize = 14;
     }
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         [SerializeField] Sprite m_Sprite;
         [SerializeField] float m_FillAmount = 1;
-        public Type type;
-        public bool preserveAspect;
         public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
         public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
     }
 
-    public class RawImage : MaskableGraphic
-    {
-        public Texture texture;
-    }
-
-    public class Mask : UIBehaviour { public bool showMaskGraphic = true; }
+    public class RawImage : MaskableGraphic { }
 
     public class Selectable : UIBehaviour
     {
         public bool interactable = true;
-        public Graphic targetGraphic;
-        public virtual void Select() => EventSystem.current.SetSelectedGameObject(gameObject);
     }
 
     public class Button : Selectable
@@ -144,14 +119,12 @@ namespace UnityEngine.UI
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
         [SerializeField] bool m_IsOn;
         public ToggleEvent onValueChanged = new ToggleEvent();
-        public ToggleGroup group;
         public bool isOn
         {
             get => m_IsOn;
             set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); }
         }
     }
-    public class ToggleGroup : UIBehaviour { public bool allowSwitchOff; }
 
     public class Slider : Selectable
     {
@@ -159,10 +132,8 @@ namespace UnityEngine.UI
         [SerializeField] float m_Value, m_MinValue, m_MaxValue = 1;
         public SliderEvent onValueChanged = new SliderEvent();
         public bool wholeNumbers;
-        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value, false); } }
         public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value, false); } }
         public float value { get => m_Value; set => Set(value, true); }
-        public float normalizedValue { get => m_MaxValue == m_MinValue ? 0 : (m_Value - m_MinValue) / (m_MaxValue - m_MinValue); set => value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
         void Set(float v, bool notify)
         {
             v = Mathf.Clamp(v, m_MinValue, m_MaxValue);
@@ -173,25 +144,13 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Scrollbar : Selectable
-    {
-        [Serializable] public class ScrollEvent : UnityEvent<float> { }
-        public float value, size;
-        public ScrollEvent onValueChanged = new ScrollEvent();
-    }
-
     public class InputField : Selectable
     {
-        public enum ContentType { Standard, IntegerNumber, DecimalNumber, Password }
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
         [Serializable] public class SubmitEvent : UnityEvent<string> { }
         [SerializeField] string m_Text = "";
         public OnChangeEvent onValueChanged = new OnChangeEvent();
         public SubmitEvent onEndEdit = new SubmitEvent();
-        public ContentType contentType;
-        public int characterLimit;
-        public Text textComponent;
-        public Graphic placeholder;
         public bool isFocused { get; private set; }
         public string text
         {
@@ -199,7 +158,6 @@ namespace UnityEngine.UI
             set { value = value ?? ""; if (m_Text == value) return; m_Text = value; onValueChanged.Invoke(value); }
         }
         public void ActivateInputField() => isFocused = true;
-        public void DeactivateInputField() => isFocused = false;
     }
 
     public class Dropdown : Selectable
@@ -208,7 +166,6 @@ namespace UnityEngine.UI
         public class OptionData
         {
             public string text;
-            public Sprite image;
             public OptionData() { }
             public OptionData(string text) { this.text = text; }
             public override string ToString() => text;
@@ -232,31 +189,20 @@ namespace UnityEngine.UI
             }
         }
         public void AddOptions(List<string> items) { m_Options.AddRange(items.Select(s => new OptionData(s))); RefreshShownValue(); }
-        public void AddOptions(List<OptionData> items) { m_Options.AddRange(items); RefreshShownValue(); }
-        public void ClearOptions() { m_Options.Clear(); m_Value = 0; RefreshShownValue(); }
         public void RefreshShownValue() { if (captionText) captionText.text = m_Value < m_Options.Count ? m_Options[m_Value].text : ""; }
     }
 
     public class ScrollRect : UIBehaviour
     {
-        public enum MovementType { Unrestricted, Elastic, Clamped }
-        public RectTransform content, viewport;
+        public enum MovementType { Elastic, Clamped }
         public MovementType movementType = MovementType.Elastic;
-        public bool horizontal = true, vertical = true;
-        public float verticalNormalizedPosition = 1, horizontalNormalizedPosition;
+        public float verticalNormalizedPosition = 1;
     }
-
-    public class LayoutGroup : UIBehaviour { }
-    public class VerticalLayoutGroup : LayoutGroup { }
-    public class HorizontalLayoutGroup : LayoutGroup { }
-    public class GridLayoutGroup : LayoutGroup { public Vector2 cellSize, spacing; }
-    public class CanvasScaler : UIBehaviour { }
-    public class GraphicRaycaster : UIBehaviour { }
 }
 
 namespace UnityEngine.Video
 {
-    public enum VideoSource { VideoClip, Url }
+    public enum VideoSource { VideoClip }
 
     public class VideoClip : Object
     {
@@ -273,14 +219,12 @@ namespace UnityEngine.Video
         [SerializeField] VideoClip m_Clip;
         public VideoSource source;
         public string url;
-        public bool playOnAwake = true, isLooping;
+        public bool playOnAwake = true;
         public bool isPlaying { get; private set; }
-        public bool isPaused => !isPlaying;
         public VideoClip clip { get => m_Clip; set { m_Clip = value; time = 0; } }
         public double time;
         public float frameRate => m_Clip != null ? (float)m_Clip.frameRate : 0;
         public ulong frameCount => m_Clip != null ? m_Clip.frameCount : 0;
-        public long frame { get => (long)(time * frameRate); set => time = value / (double)Math.Max(1, frameRate); }
         public void Play() { isPlaying = true; Engine.Play(this); }
         public void Pause() => isPlaying = false;
         internal override bool Advance(float deltaTime)
@@ -290,7 +234,6 @@ namespace UnityEngine.Video
             isPlaying = time < m_Clip.length;
             return isPlaying;
         }
-        public void Stop() { isPlaying = false; time = 0; }
         bool wasEnabled;
         /// <summary>Engine: the player's object or enabled state changed; Unity plays on enable when playOnAwake is set.</summary>
         internal void Sync()
