@@ -227,9 +227,8 @@ namespace UnityEngine
         {
             hit = default;
             var go = Engine.Pointed;
-            if (!go || !go.activeInHierarchy || (layerMask & 1 << go.layer) == 0) return false;
+            if (!Engine.TakesMouse(go) || (layerMask & 1 << go.layer) == 0) return false;
             var c = go.GetComponent<Collider>();
-            if (!c || !c.enabled) return false;
             hit = new RaycastHit { collider = c, point = go.transform.position, distance = Vector3.Distance(ray.origin, go.transform.position) };
             return true;
         }

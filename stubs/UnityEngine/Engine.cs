@@ -29,7 +29,6 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
         static readonly List<Object> pendingDestroy = new List<Object>();
-        static readonly List<KeyValuePair<float, Object>> timedDestroy = new List<KeyValuePair<float, Object>>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Invocation> invocations = new List<Invocation>();
         static readonly List<Behaviour> playing = new List<Behaviour>();
@@ -67,7 +66,7 @@ namespace UnityEngine
         public static void Reset(string sceneName = "Login")
         {
             foreach (var g in objects.Where(g => g.transform.parent == null).ToArray()) DestroyNow(g);
-            objects.Clear(); behaviours.Clear(); pendingStart.Clear(); pendingDestroy.Clear(); timedDestroy.Clear();
+            objects.Clear(); behaviours.Clear(); pendingStart.Clear(); pendingDestroy.Clear();
             coroutines.Clear(); invocations.Clear(); resumeAt.Clear(); Exceptions.Clear(); playing.Clear();
             activeScene = new SceneData { name = sceneName };
             pendingLoad = null; pendingOperation = null; hovered = null; Pointed = null; QuitRequested = false;
@@ -131,7 +130,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Unity sends OnMouse* only to an active object with an enabled collider.</summary>
+        /// <summary>An active object with an enabled collider: what rays hit, and all that Unity sends OnMouse* to.</summary>
         public static bool TakesMouse(GameObject go) => go && go.activeInHierarchy && go.GetComponent<Collider>() is Collider c && c.enabled;
 
         static void MouseMessages()
@@ -341,21 +340,15 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.scene = ddolScene;
         }
 
-        internal static void Destroy(Object obj, float t)
+        internal static void Destroy(Object obj)
         {
             if (obj is null) return;
-            if (t > 0) timedDestroy.Add(new KeyValuePair<float, Object>(Time.time + t, obj));
-            else if (!pendingDestroy.Contains(obj)) pendingDestroy.Add(obj);
+            if (!pendingDestroy.Contains(obj)) pendingDestroy.Add(obj);
         }
 
         /// <summary>Carries out the destruction asked for since the last flush (Unity: end of the frame step).</summary>
         public static void Flush()
         {
-            foreach (var kv in timedDestroy.Where(kv => kv.Key <= Time.time).ToArray())
-            {
-                timedDestroy.Remove(kv);
-                pendingDestroy.Add(kv.Value);
-            }
             while (pendingDestroy.Count > 0)
             {
                 var list = pendingDestroy.ToArray();

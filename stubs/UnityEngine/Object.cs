@@ -28,7 +28,7 @@ namespace UnityEngine
         public override int GetHashCode() => id;
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
-        public static void Destroy(Object obj) => Engine.Destroy(obj, 0);
+        public static void Destroy(Object obj) => Engine.Destroy(obj);
         public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object obj) => Engine.DontDestroyOnLoad(obj);
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Instantiate(original, null, false);
