@@ -312,9 +312,12 @@ namespace JALSAVO.UnityTcpClient
             for (int i = 0; i < 200; i++)
             {
                 Thread.Sleep(10);
-                if (pfdControlDataDict.ContainsKey(pfdName))
+                lock (pfdControlDataDict)
                 {
-                    return pfdControlDataDict[pfdName].ID;
+                    if (pfdControlDataDict.ContainsKey(pfdName))
+                    {
+                        return pfdControlDataDict[pfdName].ID;
+                    }
                 }
             }
             CommunicationException?.Invoke(this, new CommExceptionEventArgs(new Exception(string.Format("错误: 控件 {0} 不存在!", pfdName))));
@@ -410,7 +413,8 @@ namespace JALSAVO.UnityTcpClient
         /// </summary>
         public DCSServerInfo[] GetDCSServerList()
         {
-            return dcsServerList.ToArray();
+            lock (DCSServerList)
+                return dcsServerList.ToArray();
         }
 
         /// <summary>
@@ -428,7 +432,8 @@ namespace JALSAVO.UnityTcpClient
         {
             // Removes any cached entry first, so callers polling for the name only succeed on a
             // fresh reply.
-            pfdControlDataDict.Remove(PFDName);
+            lock (pfdControlDataDict)
+                pfdControlDataDict.Remove(PFDName);
             UnityPFDDataCommand command = new UnityPFDDataCommand();
             command.PFDName = PFDName;
             command.PFDDataType = valueType;

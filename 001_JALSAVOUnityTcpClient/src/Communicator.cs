@@ -46,13 +46,20 @@ namespace JALSAVO.UnityTcpClient
         }
 
         /// <summary>
-        /// Empty datagrams are dropped. The receive is armed again after every datagram.
+        /// Empty datagrams and receive errors are dropped. The receive is armed again after every
+        /// datagram.
         /// </summary>
         private void udpReceiveCallback(IAsyncResult ar)
         {
             var client = ((UdpClient)ar.AsyncState);
             System.Net.IPEndPoint e = null;
-            var data = client.EndReceive(ar, ref e);
+            var data = new byte[0];
+            try
+            {
+                data = client.EndReceive(ar, ref e);
+            }
+            catch
+            { }
             if (data.Length != 0)
             {
                 ReceivedSearchDCSData?.Invoke(this, new ReceiveHeartDataEventArgs(data, e));
@@ -90,7 +97,6 @@ namespace JALSAVO.UnityTcpClient
         {
             var client = ((UdpClient)ar.AsyncState);
             client.EndSend(ar);
-            client.BeginReceive(udpReceiveCallback, client);
         }
 
         /// <summary>
@@ -123,7 +129,14 @@ namespace JALSAVO.UnityTcpClient
         private void asyncCallbackSend(IAsyncResult ar)
         {
             var t = (TcpClientState)ar.AsyncState;
-            t.NetworkStream.EndWrite(ar);
+            try
+            {
+                t.NetworkStream.EndWrite(ar);
+            }
+            catch (Exception ex)
+            {
+                RaiseException?.Invoke(this, new CommExceptionEventArgs(ex));
+            }
         }
 
         /// <summary>

@@ -160,6 +160,30 @@ public class ClientTests
         }
     }
 
+    /// <summary>
+    /// A peer that stops reading and then resets the connection while the client's writes are
+    /// still in flight: the failed writes are reported and the process goes on.
+    /// </summary>
+    [Fact]
+    public void ReportsWritesThatThePeerResets()
+    {
+        service.Disconnect();
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Server.ReceiveBufferSize = 4096;
+        listener.Start();
+        service.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+        using var peer = listener.AcceptTcpClient();
+        listener.Stop();
+        Assert.True(Until(() => service.Connected));
+        errors.Clear();
+        var talk = UnityProtocol.Resolve(new UnityTalkCommand { Content = new string('x', 60000) });
+        for (int i = 0; i < 200; i++)
+            Communicator.Instance.Send(talk);
+        peer.Client.LingerState = new LingerOption(true, 0);
+        peer.Close();
+        Assert.True(Until(() => !service.Connected && !errors.IsEmpty));
+    }
+
     [Fact]
     public void DetectAnswersWhereAServerListens()
     {
