@@ -97,6 +97,7 @@ namespace JALSAVO.UnityTcpClient
         {
             var client = ((UdpClient)ar.AsyncState);
             client.EndSend(ar);
+            client.BeginReceive(udpReceiveCallback, client);
         }
 
         /// <summary>
