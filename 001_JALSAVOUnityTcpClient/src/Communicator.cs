@@ -46,13 +46,20 @@ namespace JALSAVO.UnityTcpClient
         }
 
         /// <summary>
-        /// Empty datagrams are dropped. The receive is armed again after every datagram.
+        /// Empty datagrams and receive errors are dropped. The receive is armed again after every
+        /// datagram.
         /// </summary>
         private void udpReceiveCallback(IAsyncResult ar)
         {
             var client = ((UdpClient)ar.AsyncState);
             System.Net.IPEndPoint e = null;
-            var data = client.EndReceive(ar, ref e);
+            var data = new byte[0];
+            try
+            {
+                data = client.EndReceive(ar, ref e);
+            }
+            catch
+            { }
             if (data.Length != 0)
             {
                 ReceivedSearchDCSData?.Invoke(this, new ReceiveHeartDataEventArgs(data, e));
@@ -123,7 +130,14 @@ namespace JALSAVO.UnityTcpClient
         private void asyncCallbackSend(IAsyncResult ar)
         {
             var t = (TcpClientState)ar.AsyncState;
-            t.NetworkStream.EndWrite(ar);
+            try
+            {
+                t.NetworkStream.EndWrite(ar);
+            }
+            catch (Exception ex)
+            {
+                RaiseException?.Invoke(this, new CommExceptionEventArgs(ex));
+            }
         }
 
         /// <summary>
