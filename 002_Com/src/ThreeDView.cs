@@ -83,10 +83,9 @@ public class ThreeDView : TF_Singleton<ThreeDView>
         float value1 = (float)values[0];
         int value2 = (int)values[1];
         value1 = value1 > 0 ? value1 : 0;
-        Vector3 vec = TopGripSpindle.transform.eulerAngles;
         // values[1] gives direction by its sign. E.g. speed 30, direction 1 at 60 fps: 30*1*10/60
-        // = 5 degrees per call.
-        TopGripSpindle.transform.Rotate(new Vector3(vec.x, value1 * value2 * 10 * Time.deltaTime, vec.z));
+        // = 5 degrees per call, about the spindle's own y axis only.
+        TopGripSpindle.transform.Rotate(new Vector3(0, value1 * value2 * 10 * Time.deltaTime, 0));
     }
 
 }

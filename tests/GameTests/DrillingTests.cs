@@ -190,5 +190,9 @@ public class DrillingTests
         Session.Run("axis VerticalSelt 1", "frame 200");
         Assert.Equal(1, AnimKongZhi.shangxia);
         Assert.Equal(Session.Find("dagou").transform.position.y, AnimKongZhi.fl, 3);
+
+        var spindle = Session.Find("dagou/旋转/顶驱转轴").transform;
+        Session.Run("set dagou/旋转/顶驱转轴 Transform.localEulerAngles 270,0,0", "frame 10");
+        Assert.True(Vector3.Distance(Quaternion.Euler(270, 0, 0) * Vector3.up, spindle.localRotation * Vector3.up) < 0.001f);
     }
 }
