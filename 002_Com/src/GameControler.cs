@@ -27,6 +27,13 @@ public class GameControler : MonoBehaviour
 
     }
 
+    private void OnDestroy()
+    {
+        GlobalEvent.RemoveEvent(EventEnum.YiLiuEvent, StartYiLiu);
+        GlobalEvent.RemoveEvent(EventEnum.JingPenEvent, StartJingPen);
+        GlobalEvent.RemoveEvent(EventEnum.RenWuEvent, StartRenLiu);
+    }
+
 
 
     private void StartYiLiu(params object[] args)

@@ -52,7 +52,12 @@ public class ThreeDView : TF_Singleton<ThreeDView>
         }
     }
 
-    public void Dispose() { }
+    public void Dispose()
+    {
+        GlobalEvent.RemoveEvent(PropertyConst.GetRunnerWagonHeight, YoucheMove);
+        GlobalEvent.RemoveEvent(PropertyConst.SetRotatingShaftRotate, SetRotatingShaftRotate);
+        GlobalEvent.RemoveEvent(PropertyConst.GetTopDriveRotSpeed, TopDriveRotSpeed);
+    }
     /// <summary>
     /// 游车的移动
     /// </summary>

@@ -40,6 +40,7 @@ public class YiliuControl
         IsYiliu = false;
         IsJingPeng = false;
         IcanJingPen = false;
+        timer = 0;
     }
 
     /// <summary>

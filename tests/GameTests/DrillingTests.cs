@@ -157,8 +157,21 @@ public class DrillingTests
         Assert.True(Session.Shown("效果/井喷") && Session.Shown("效果/人员撤离"));
         Session.Run("frame 510");
         Assert.True(Session.Shown("效果/back"));
+        var oldOverflow = Session.Find("效果/溢流");
         Session.Run("click 效果/back", "frame");
         Assert.Null(Session.Find("司钻"));
+
+        // Entering the drilling scene again starts a new simulation; the old scene's controllers no longer answer.
+        Session.Run("load 钻进", "frame", "run \"" + Path.Combine(Host.FindRoot(), "tests", "GameTests", "DrillScene.txt") + "\"",
+            "set GameManage GameManage.wellState 钻进", "set GameManage GameManage.oPerateType Keyboard", "active GameManage on", "frame 1490");
+        Assert.InRange(Num(B + "jingshenInputField"), 2970, 2975);
+        Assert.False(Session.Shown(Panel));
+        var spindle = Session.Find("dagou/旋转/顶驱转轴").transform;
+        float y = spindle.localEulerAngles.y;
+        Session.Run("frame");
+        Assert.Equal(12, (spindle.localEulerAngles.y - y + 360) % 360, 1);
+        Session.Run("frame 20");
+        Assert.True(Session.Shown("效果/溢流") && !oldOverflow.activeSelf);
     }
 
     [Fact]

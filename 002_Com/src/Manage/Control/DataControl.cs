@@ -1416,10 +1416,14 @@ namespace Manage.Control
             GlobalEvent.RemoveEvent(PropertyConst.SetRunnerWagonMinMudAmound, SetRunnerWagonMinMudAmound);
             GlobalEvent.RemoveEvent(PropertyConst.SetRunnerWagonMaxMudAmound, SetRunnerWagonMaxMudAmound);
             GlobalEvent.RemoveEvent(PropertyConst.SetPumpingState, SetPumpingState);
+            GlobalEvent.RemoveEvent(PropertyConst.SetTopDriveRotSpeed, SetTopDriveRotSpeed);
             GlobalEvent.RemoveEvent(PropertyConst.SetPumpDensity, SetPumpDensity);
             GlobalEvent.RemoveEvent(PropertyConst.SetPumpViscosity, SetPumpViscosity);
             GlobalEvent.RemoveEvent(PropertyConst.SetPumpWaterLoss, SetPumpWaterLoss);
-
+            GameManage._update -= FixedUpdate;
+            GameManage._OnApplicationOn -= onapplicationFocus;
+            // 再次进入场景时由新实例重新Init
+            _instance = null;
         }
         #region   CalculateRelation
 
