@@ -202,14 +202,18 @@ public class OperateData
             //用于动画同步2023-mark
             this.pumpStroke_1 = data.pumpStroke_1;
             this.pumpStroke_2 = data.pumpStroke_2;
+            this.pumpStroke_3 = data.pumpStroke_3;
             this.pumpStroke_all = data.pumpStroke_all;
             this.pumpSpeed_1 = data.pumpSpeed_1;
             this.pumpSpeed_2 = data.pumpSpeed_2;
+            this.pumpSpeed_3 = data.pumpSpeed_3;
             this.pumpSpeed_all = data.pumpSpeed_all;
             this.pumpState_1 = data.pumpState_1;
             this.pumpState_2 = data.pumpState_2;
             this.boosterPumpState = data.boosterPumpState;
             this.density = data.density;
+            this.viscosity = data.viscosity;
+            this.waterLoss = data.waterLoss;
 
 
             this.vec_y = data.vec_y;

@@ -804,7 +804,7 @@ public class UIView : TF_Singleton<UIView>
     {
         GlobalEvent.RemoveEvent(PropertyConst.GetVolume, GetVolume);
         GlobalEvent.RemoveEvent(PropertyConst.GetRunnerWagonHeight, GetRunnerWagonHeightWithUI);
-        GlobalEvent.RemoveEvent(PropertyConst.GetTopDriveRotSpeed, GetRunnerWagonSpeedWithUI);
+        GlobalEvent.RemoveEvent(PropertyConst.GetAlarmInfo, ListeningAlarmInfo);
         GlobalEvent.RemoveEvent(PropertyConst.GetTopDriveRotSpeed, TopDriveRotSpeedWithUI);
         GlobalEvent.RemoveEvent(PropertyConst.GetRunnerWagonSpeed, GetRunnerWagonSpeedWithUI);
         GlobalEvent.RemoveEvent(PropertyConst.GetHookWeight, GetHookWeightWithUI);

@@ -946,7 +946,7 @@ namespace Manage.Control
         {
             double maxHeight = (double)values[0];
             bool ishigh = (bool)values[1];
-            if (ishigh && data.runnerWagonSpeed < 0)
+            if (ishigh && data.runnerWagonSpeed > 0)
             {
                 data.runnerWagonSpeed = 0;
                 curRunnerWagonSpeed = 0;
@@ -1379,7 +1379,7 @@ namespace Manage.Control
         public virtual void TopDriveOperate()
         {
             //紧扣
-            if (playerActions.Trumpet.IsPressed)
+            if (tool.ITopDriveRotWasReleased)
             {
                 Debug.Log("顶驱紧扣或卸扣");
             }
