@@ -946,7 +946,7 @@ namespace Manage.Control
         {
             double maxHeight = (double)values[0];
             bool ishigh = (bool)values[1];
-            if (ishigh && data.runnerWagonSpeed < 0)
+            if (ishigh && data.runnerWagonSpeed > 0)
             {
                 data.runnerWagonSpeed = 0;
                 curRunnerWagonSpeed = 0;
@@ -1379,7 +1379,7 @@ namespace Manage.Control
         public virtual void TopDriveOperate()
         {
             //紧扣
-            if (playerActions.Trumpet.IsPressed)
+            if (tool.ITopDriveRotWasReleased)
             {
                 Debug.Log("顶驱紧扣或卸扣");
             }
@@ -1416,10 +1416,14 @@ namespace Manage.Control
             GlobalEvent.RemoveEvent(PropertyConst.SetRunnerWagonMinMudAmound, SetRunnerWagonMinMudAmound);
             GlobalEvent.RemoveEvent(PropertyConst.SetRunnerWagonMaxMudAmound, SetRunnerWagonMaxMudAmound);
             GlobalEvent.RemoveEvent(PropertyConst.SetPumpingState, SetPumpingState);
+            GlobalEvent.RemoveEvent(PropertyConst.SetTopDriveRotSpeed, SetTopDriveRotSpeed);
             GlobalEvent.RemoveEvent(PropertyConst.SetPumpDensity, SetPumpDensity);
             GlobalEvent.RemoveEvent(PropertyConst.SetPumpViscosity, SetPumpViscosity);
             GlobalEvent.RemoveEvent(PropertyConst.SetPumpWaterLoss, SetPumpWaterLoss);
-
+            GameManage._update -= FixedUpdate;
+            GameManage._OnApplicationOn -= onapplicationFocus;
+            // 再次进入场景时由新实例重新Init
+            _instance = null;
         }
         #region   CalculateRelation
 
