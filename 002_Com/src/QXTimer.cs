@@ -58,9 +58,9 @@ public class QXTimer : MonoBehaviour
     /// </summary>
     private void OnActivate()
     {
-        // Removals are queued in mDeleteList so the dictionary is not changed while it is being
-        // enumerated.
-        IEnumerator ori = mTimerDic.GetEnumerator();
+        // The loop walks a copy, so a callback may register a timer; removals are queued in
+        // mDeleteList.
+        IEnumerator ori = new List<KeyValuePair<int, XTimerInfo>>(mTimerDic).GetEnumerator();
 
         while (ori.MoveNext())
         {

@@ -23,4 +23,18 @@ public class LoginTests
         Assert.True(Session.Shown("Canvas/SelectModeUI(Clone)"));
         Assert.Null(Session.Find("Canvas/FirstLoginUI(Clone)"));
     }
+
+    [Fact]
+    public void ATimerCallbackMayRegisterAnotherTimer()
+    {
+        Session.Start();
+        var fired = new System.Collections.Generic.List<string>();
+        QXTimer.Instance.Register(0, a => { QXTimer.Instance.Register(0, b => { fired.Add("inner"); return true; }); fired.Add("first"); return true; });
+        QXTimer.Instance.Register(0, a => { fired.Add("second"); return true; });
+        Session.Run("frame");
+        Assert.Equal(new[] { "first", "second" }, fired);
+        Session.Run("frame");
+        Assert.Equal(new[] { "first", "second", "inner" }, fired);
+        Assert.Empty(Engine.Exceptions);
+    }
 }
