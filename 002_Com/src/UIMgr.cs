@@ -123,12 +123,12 @@ public class UIMgr {
             curUI = NewPage(typeUi);
         }
 
-        PushRecylePage(curUI);
-
         if (curUI == null) {
             Debug.LogError(typeUi.ToString() + "类型的界面未被注册");
             return null;
         }
+
+        PushRecylePage(curUI);
 
         if (curUI.uiRoot == null) {
 
@@ -170,6 +170,8 @@ public class UIMgr {
         recyclePageList.RemoveLast();
         if (recyclePageList.Last != null)
             curUI = recyclePageList.Last.Value;
+        else
+            curUI = null;
         return true;
     }
 

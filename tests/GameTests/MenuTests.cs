@@ -142,6 +142,7 @@ public class MenuTests
 
         // An unregistered page is refused and leaves the page list usable.
         Assert.Null(UIMgr.GetInstance().OpenUI(TypeUI.StartUI));
+        Assert.Null(UIMgr.GetInstance().OpenPopUI(TypeUI.StartUI, null));
         Session.Run("click " + Sm + "OKUptBtn");
         Assert.True(Session.Shown("Canvas/FirstLoginUI(Clone)"));
         Assert.Empty(Engine.Exceptions);
