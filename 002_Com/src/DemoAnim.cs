@@ -213,7 +213,7 @@ public class DemoAnim : MonoBehaviour {
 
 					}
 				}
-				else if(part[bushu-1].transform.parent&& part[bushu - 1].transform.parent.GetComponent<Animation>() && sx[bushu] == part[bushu].transform.parent.gameObject && part[bushu].transform.parent.tag == "Part" && zd[ part[bushu].transform.parent.gameObject ]) {
+				else if(part[bushu-1].transform.parent&& part[bushu - 1].transform.parent.GetComponent<Animation>() && part[bushu - 1].tag == "Part" && zd[ part[bushu - 1] ]) {
 					if (part[bushu-1].transform.Find("Canvas")) {
 						part[bushu-1].transform.Find("Canvas").gameObject.SetActive(BiaoqianBool);
 					}

@@ -117,7 +117,7 @@ public class MeshMethod : MonoBehaviour {
         {
             obj.transform.SetParent(transform.parent);
         }
-        if (transform.parent.parent.GetComponent<MeshManager>())
+        if (transform.parent.parent && transform.parent.parent.GetComponent<MeshManager>())
         {
             obj.transform.SetParent(transform.parent.parent);
         }

@@ -9,8 +9,8 @@ public class XuznZheLei : MonoBehaviour
 {
     public GameObject TuiChuGame;
     /// <summary>
-    /// This is static, so the selection survives scene loads; string.Empty means no device is
-    /// chosen.
+    /// This is static, so the selection survives scene loads; string.Empty (null before the first
+    /// choice) means no device is chosen.
     /// </summary>
     public static string monomerName;
     public GameObject kaifaUI;
@@ -40,7 +40,7 @@ public class XuznZheLei : MonoBehaviour
     {
 
         // A chosen device opens its info panel; otherwise the general panel opens.
-        if (monomerName != string.Empty)
+        if (!string.IsNullOrEmpty(monomerName))
         {
             dantixinxi.SetActive(true);
         }

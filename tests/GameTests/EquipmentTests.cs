@@ -74,6 +74,13 @@ public class EquipmentTests
         Session.Run("call Intro XuznZheLei.XuanDanTi Other", "call Intro XuznZheLei.TuiChuQueDing", "frame");
         Assert.Equal("Login", SceneManager.GetActiveScene().name);
         Assert.Equal(string.Empty, XuznZheLei.monomerName);
+
+        // Opened before any device was ever chosen: the general panel.
+        XuznZheLei.monomerName = null;
+        Build("Intro", "add ~kaifaUI GameObject", "add ~D GameObject", "add ~Exit GameObject", "active ~kaifaUI off", "active ~D off",
+            "add Intro XuznZheLei", "set Intro XuznZheLei.TuiChuGame ~Exit", "set Intro XuznZheLei.kaifaUI ~kaifaUI", "set Intro XuznZheLei.dantixinxi ~D");
+        Assert.True(Session.Shown("Intro/kaifaUI"));
+        Assert.False(Session.Shown("Intro/D"));
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -164,6 +171,14 @@ public class EquipmentTests
         Assert.Equal("0/3", Session.Text("UI/Step"));
         Assert.Equal("安装完成", Session.Text("UI/Start/Text"));
         Assert.Empty(Engine.Exceptions);
+
+        // The last part has no clip of its own: reassembly starts with its parent's clip.
+        parts = new[] { "闸阀/A", "闸阀/A/Bolt" };
+        DemoScene(parts, Part(parts[0]).Concat(Part(parts[1], false)).ToArray());
+        Session.Run("click UI/Start", "frame 120", "call UI LZMIntUIcat.chaijiequeding", "click UI/Start", "frame 120");
+        Assert.Equal("0/2", Session.Text("UI/Step"));
+        Assert.Equal("安装完成", Session.Text("UI/Start/Text"));
+        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
@@ -240,6 +255,9 @@ public class EquipmentTests
         Assert.Equal(new Vector3(1, 2, 3), Session.Find("Rig/Parts/Body_shadow").transform.position);
         Session.Run("button 0 up", "frame");
         Assert.False(Session.Shown("Rig/Parts/Body_shadow") || Session.Shown("Rig/Parts/B_shadow"));
+        // Parts right under a root that holds MeshManager.
+        Build("Loose", "add ~Body MeshMethod", "set ~Body Transform.position 1,2,3", "add Loose MeshManager", "set Loose MeshManager.itemsParent Loose");
+        Assert.Equal(new Vector3(1, 2, 3), Session.Find("Loose/Body_shadow").transform.position);
         Assert.Empty(Engine.Exceptions);
     }
 
