@@ -27,8 +27,9 @@ public class LzmTimeJS : MonoBehaviour {
 		// The file must hold only an integer (surrounding whitespace is allowed), or int.Parse
 		// throws. Its value replaces the default 300.
 		if (fileInfo.Exists) {
-			StreamReader reader = new StreamReader(path);
-			timeys = int.Parse(reader.ReadToEnd());
+			using (StreamReader reader = new StreamReader(path)) {
+				timeys = int.Parse(reader.ReadToEnd());
+			}
 		}
 		InvokeRepeating("JsTime", 1f, 1f);		// 每秒计时一次
 	}

@@ -24,6 +24,11 @@ public class PlayVideoOnUGUIdnati : MonoBehaviour
         videoPlayer.EnableAudioTrack(0, true);
         videoPlayer.IsAudioTrackEnabled(0);
         videoPlayer.Play();
+        if (!bofang)
+        {
+            // Re-enabled after a pause: the video plays again, so bofang and the icons follow.
+            play();
+        }
         Debug.Log(videoPlayer.frameCount);
         Debug.Log(videoPlayer.frameRate);
         Debug.Log(m_time);

@@ -29,6 +29,11 @@ public class s3gameCon : MonoBehaviour {
     /// </summary>
     public void CreatInstall()
     {
+        // A copy from an earlier call is removed first, as DestroyInstall would.
+        if (prefab)
+        {
+            DestroyImmediate(prefab);
+        }
         // The copy is placed at the template's world position and activated, so the template
         // itself can stay inactive.
         prefab = Instantiate(installPreafab);
