@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -61,6 +62,28 @@ public class ExamTests
         Assert.Equal(new[] { "0", "错误" }, Operate("Operate1"));
         Session.Run("call " + Root + "Group/Operate5 SequenceNumber.WholeSituationSetStage 1;1");
         Assert.Equal(new[] { "1", "阶段结束", "正确" }, Operate("Group/Operate5"));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void ThreeLevelsAdvanceTheRootOnlyWhenTheMiddleStageEnds()
+    {
+        // root ← [[Operate1], [Operate2, Operate3]], [Operate4]
+        Session.Start();
+        string dir = Path.Combine(Session.StreamingAssets, "Resources3");
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(Path.Combine(dir, "StageConfig.json"), "{ \"StageName\": \"ExamineItem.SequenceStage\", \"Stages\": [" +
+            " { \"StageName\": \"ExamineItem.SequenceStage\", \"Stages\": [" +
+            " { \"StageName\": \"ExamineItem.SequenceStage\", \"Stages\": [ { \"StageName\": \"Operate1\" } ] }," +
+            " { \"StageName\": \"ExamineItem.SequenceStage\", \"Stages\": [ { \"StageName\": \"Operate2\" }, { \"StageName\": \"Operate3\" } ] } ] }," +
+            " { \"StageName\": \"ExamineItem.SequenceStage\", \"Stages\": [ { \"StageName\": \"Operate4\" } ] } ] }");
+        Engine.ResourceFolders.Insert(0, dir);
+        Session.Run("add " + Root + "Operate1 BoxCollider", "add " + Root + "Operate2 BoxCollider", "add " + Root + "Operate3 BoxCollider",
+            "add " + Root + "Operate4 BoxCollider", "add SkillExaminationItem ExaminTest", "frame");
+        Assert.Equal(new[] { "0", "阶段结束", "正确" }, Operate("Operate1"));
+        Assert.Equal(new[] { "0", "正确" }, Operate("Operate2"));
+        Assert.Equal(new[] { "1", "阶段结束", "正确" }, Operate("Operate3"));
+        Assert.Equal(new[] { "0", "阶段结束", "正确" }, Operate("Operate4"));
         Assert.Empty(Engine.Exceptions);
     }
 

@@ -44,8 +44,9 @@ namespace ExamineItem
             if (isSucceed)
             {
                 // Tested before the leaf advances this index. With 3 children, success on child 2
-                // advances the parent, then the leaf's CutStage makes this 3.
-                if (curentOperateIndex >= stages.Count-1)//将当前阶段结束
+                // advances the parent, then the leaf's CutStage makes this 3. A sequence child's
+                // success is only one of its steps: its end reaches this stage through CutStage.
+                if (curentOperateIndex >= stages.Count-1 && stages[curentOperateIndex] is StageOperate)//将当前阶段结束
                 {
                     if (superstratumStage is SequenceStage sequenceStage)
                     {
@@ -60,6 +61,9 @@ namespace ExamineItem
         internal void CutStage()
         {
             curentOperateIndex++;
+            //最后的子阶段是顺序阶段时，它结束即本阶段结束
+            if (curentOperateIndex >= stages.Count && stages[stages.Count - 1] is SequenceStage && superstratumStage is SequenceStage sequenceStage)
+                sequenceStage.CutStage();
         }
         /// <summary>
         /// 设置当前可操作阶段
