@@ -10,8 +10,7 @@ public class HashHelper
     public static string CreateMD5ByString(string input)
     {
         MD5 md5Hash = MD5.Create();
-        // Every character outside ASCII encodes to the same replacement byte before hashing.
-        byte[] data = Encoding.ASCII.GetBytes(input);
+        byte[] data = Encoding.UTF8.GetBytes(input);
         byte[] hash = md5Hash.ComputeHash(data);
         StringBuilder sBuilder = new StringBuilder();
         for (var i = 0; i < hash.Length; i++)

@@ -9,6 +9,7 @@ public class HelperTests
         string file = Path.GetTempFileName();
         File.WriteAllText(file, "abc");
         Assert.Equal("900150983cd24fb0d6963f7d28e17f72", HashHelper.CreateMD5ByString("abc"));
+        Assert.Equal("a7bac2239fcdcb3a067903d8077c4a07", HashHelper.CreateMD5ByString("中文"));
         Assert.Equal("900150983cd24fb0d6963f7d28e17f72", HashHelper.CreateMD5ByFile(file));
         Assert.Equal("", HashHelper.CreateMD5ByFile(file + ".missing"));
     }
