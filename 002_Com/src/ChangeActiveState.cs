@@ -27,11 +27,11 @@ public class ChangeActiveState : MonoBehaviour
         }
 
         // The skybox follows the GameManage state.
-        if (gameManage.activeInHierarchy)
+        if (gameManage != null && gameManage.activeInHierarchy)
         {
             RenderSettings.skybox = _normalSkybox;
         }
-        else
+        else if (gameManage != null)
         {
             RenderSettings.skybox = _dismountingSkybox;
         }

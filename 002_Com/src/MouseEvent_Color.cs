@@ -14,7 +14,7 @@ public class MouseEvent_Color : MonoBehaviour {
 		if (GetComponent<Renderer >()) {
 			CubeColor = GetComponent<Renderer > ().material.color;
 		}
-		else if (transform.GetChild (0) != null && transform.GetChild (0).GetComponent<Renderer > () != null) {
+		else if (transform.childCount > 0 && transform.GetChild (0).GetComponent<Renderer > () != null) {
 			CubeColor = transform.GetChild (0).GetComponent<Renderer > ().material.color;
 		}
 	}
