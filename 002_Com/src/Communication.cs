@@ -161,6 +161,7 @@ public class Communication
 		string _InputUID = string.Empty;
 		string _InputTeamID = string.Empty;
 		string _InputServerIP = string.Empty;
+		bool joined = false;
 		// Fails when UpdateServerList has found no waiting teams.
 		if (dropOptionListInfo.Count == 0)
 		{
@@ -200,6 +201,7 @@ public class Communication
 					iUserNum = i + 4;
 					
 					isLogin = true;
+					joined = true;
 					break;
 				}
 			}
@@ -249,7 +251,7 @@ public class Communication
 			
 			
 		}
-		return true;
+		return joined;
 
 	}
 

@@ -92,7 +92,9 @@ public class LoginUI : BaseUI
     private void UpdateSqlData(string msg)
     {
 
-        ReadSqlInfo = ReadSqlInfo.Replace(ReadSqlInfo.Split(';')[0].Split('=')[1], msg);
+        string[] fields = ReadSqlInfo.Split(';');
+        fields[0] = fields[0].Substring(0, fields[0].IndexOf('=') + 1) + msg;
+        ReadSqlInfo = string.Join(";", fields);
     }
 
     private void WriteSqlServerData()

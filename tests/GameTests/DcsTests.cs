@@ -83,11 +83,23 @@ public class DcsTests : IDisposable
     {
         long id = sql.AddTeam("127.0.0.1 dcs");
         sql.Run("UPDATE MultiUser_Teams SET WC1 = @w", new Dictionary<string, object> { ["@w"] = "other w0" });
+        // A stored connection text whose address is still empty takes the typed one.
+        UIMgr.GetInstance().CloseUI(TypeUI.LoginUI, true);
+        Session.Run("frame");
+        const string Rest = ";Initial Catalog=DCS;User ID=sa;Password=sa;Connect Timeout=3";
+        System.IO.File.WriteAllText(Path.Combine(Session.StreamingAssets, "数据库.txt"), "Data Source=" + Rest);
+        UIMgr.GetInstance().OpenUI(TypeUI.LoginUI);
         Connect(sql.Port);
         Session.Run("click " + Ui + "LoginBtn");
         Hint("外操信息不能为空");
         Session.Run("type " + Ui + "out_OperatorInput x1", "click " + Ui + "LoginBtn");
         Hint("外操首字符必须为w");
+        // A team whose outer slots are all taken is not joined.
+        sql.Run("UPDATE MultiUser_Teams SET WC2 = @w, WC3 = @w, WC4 = @w, WC5 = @w", new Dictionary<string, object> { ["@w"] = "other w9" });
+        Session.Run("type " + Ui + "out_OperatorInput w1", "click " + Ui + "LoginBtn");
+        Hint("请先在DCS创建房间");
+        Assert.False(Communication.isLogin);
+        sql.Run("UPDATE MultiUser_Teams SET WC2 = NULL, WC3 = NULL, WC4 = NULL, WC5 = NULL");
 
         Session.Run("type " + Ui + "out_OperatorInput W1", "click " + Ui + "LoginBtn");
         var slots = sql.Run("SELECT WC1, WC2, WC3 FROM MultiUser_Teams").Rows[0];
@@ -103,7 +115,7 @@ public class DcsTests : IDisposable
         Assert.Equal("w1", File("UID.txt"));
         Assert.Equal("127.0.0.1", File("队长IP.txt"));
         Assert.Equal(id.ToString(), File("TeamID.txt"));
-        Assert.StartsWith("Data Source=127.0.0.1," + sql.Port + ";", File("数据库.txt"));
+        Assert.Equal("Data Source=127.0.0.1," + sql.Port + Rest, File("数据库.txt"));
     }
 
     [Fact]
@@ -133,5 +145,10 @@ public class DcsTests : IDisposable
         Session.Run("frame 1");
         Assert.Equal("50", Communication.Instance.GetShouFaKaiDu("v101"));
         Assert.Empty(Engine.Exceptions);
+
+        // The station's address file as a text editor saves it, with a line break at the end.
+        System.IO.File.WriteAllText(Path.Combine(Session.StreamingAssets, "队长IP.txt"), "127.0.0.1\r\n");
+        new JALSAVO.WinFormNews.WcfClass();
+        Assert.Equal("事故工况", JALSAVO.WinFormNews.WcfClass.ReadServerWorkMode());
     }
 }

@@ -30,7 +30,7 @@ namespace JALSAVO.WinFormNews
                 if (info.Exists)
                 {
                     StreamReader reader = new StreamReader(path);
-                    str = reader.ReadToEnd();
+                    str = reader.ReadToEnd().Trim();
                     reader.Close();
                 }
                 strServerIP = str; 
@@ -475,7 +475,7 @@ namespace JALSAVO.WinFormNews
             if (info.Exists)
             {
                 StreamReader reader = new StreamReader(path);
-                res = reader.ReadLine();
+                res = reader.ReadLine()?.Trim();
                 reader.Close();
             }
             return res;
