@@ -395,7 +395,9 @@ public class Communication
 	/// </summary>
 	public void KaiGuanStartStopZhu(string name,bool bKai)
 	{
+		if (wcf == null) return;
 		string[] saHand = wcf.GetHandDatas();
+		if (saHand == null) return;
 		
 		foreach (string de in saHand)
 		{
@@ -434,7 +436,9 @@ public class Communication
 	/// </summary>
 	public void KaiGuanStartStopBei()
 	{
+		if (wcf == null) return;
 		string[] saHand = wcf.GetHandDatas();
+		if (saHand == null) return;
 
 		foreach (string de in saHand)
 		{
@@ -451,7 +455,9 @@ public class Communication
 	public void KaiGuanLamp()
 	{
 		
+		if (wcf == null) return;
 		string[] saHand = wcf.GetHandDatas();
+		if (saHand == null) return;
 		
 		foreach (string de in saHand)
 		{

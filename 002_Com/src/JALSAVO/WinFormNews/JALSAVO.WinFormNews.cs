@@ -147,8 +147,9 @@ namespace JALSAVO.WinFormNews
         /// 更新MultiUser_Teams表的状态，将WAITING更新为WORKING，当开始工作时
         /// </summary>
         /// <param name="TeamID"></param>
-        public void UpdateMultiUser_Teams(string TeamID)
+        public bool UpdateMultiUser_Teams(string TeamID)
         {
+            bool flag = false;
             SqlCommand cmd = new SqlCommand(string.Empty, connection);
             // The state is set to WORKING whatever the current state is.
             cmd.CommandText = "Update MultiUser_Teams Set TeamState = 'WORKING' Where id=@TeamID";
@@ -156,18 +157,21 @@ namespace JALSAVO.WinFormNews
             try
             {
                 cmd.ExecuteNonQuery();
+                flag = true;
             }
             catch
             {
 
             }
+            return flag;
         }
         /// <summary>
         /// 根据teamId删除本条Team记录，包括Team信息和Team用户信息
         /// </summary>
         /// <param name="TeamID"></param>
-        public void DeleteFromMultiUser_Teams(string TeamID)
+        public bool DeleteFromMultiUser_Teams(string TeamID)
         {
+            bool flag = false;
             SqlCommand cmd = new SqlCommand(string.Empty, connection);
             // Team members live in the slot columns of this same row, so deleting the row also
             // removes the team's user assignments.
@@ -176,11 +180,13 @@ namespace JALSAVO.WinFormNews
             try
             {
                 cmd.ExecuteNonQuery();
+                flag = true;
             }
             catch
             {
 
             }
+            return flag;
         }
         /// <summary>
         /// 通过teamId获得Team名称和用户数量

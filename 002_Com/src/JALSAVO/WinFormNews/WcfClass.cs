@@ -56,6 +56,7 @@ namespace JALSAVO.WinFormNews
             }
             HttpWebResponse response = (HttpWebResponse)request.GetResponse();
             string input = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
+            response.Close();
             input = input.Replace("{\"GetAutoDatasResult\":[", string.Empty);
             input = input.Replace("\"", string.Empty);
             input = input.Replace("]}", string.Empty);
@@ -80,6 +81,7 @@ namespace JALSAVO.WinFormNews
                 }
                 HttpWebResponse response = (HttpWebResponse)request.GetResponse();
                 string input = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
+                response.Close();
                 input = input.Replace("{\"GetHandDatasResult\":[", string.Empty);
                 input = input.Replace("\"", string.Empty);
                 input = input.Replace("]}", string.Empty);
@@ -126,6 +128,7 @@ namespace JALSAVO.WinFormNews
             }
             HttpWebResponse response = (HttpWebResponse)request.GetResponse();
             string input = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
+            response.Close();
             input = input.Replace("{\"ReadClientOperationsResult\":[", string.Empty);
             input = input.Replace("\"", string.Empty);
             input = input.Replace("]}", string.Empty);
@@ -300,6 +303,7 @@ namespace JALSAVO.WinFormNews
                 }
                 HttpWebResponse response = (HttpWebResponse)request.GetResponse();
                 string strHj = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
+                response.Close();
                 string strRes = strHj;
                 string strResNew = string.Empty;
                 int iJd = strHj.LastIndexOf(':');
@@ -331,6 +335,7 @@ namespace JALSAVO.WinFormNews
             }
             HttpWebResponse response = (HttpWebResponse)request.GetResponse();
             string str = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
+            response.Close();
             return str.ToLower().Contains("true");
         }
         /// <summary>
@@ -346,6 +351,7 @@ namespace JALSAVO.WinFormNews
             }
             HttpWebResponse response = (HttpWebResponse)request.GetResponse();
             string str = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
+            response.Close();
             return str.ToLower().Contains("true");
         }
 
