@@ -161,6 +161,7 @@ public class Communication
 		string _InputUID = string.Empty;
 		string _InputTeamID = string.Empty;
 		string _InputServerIP = string.Empty;
+		bool joined = false;
 		// Fails when UpdateServerList has found no waiting teams.
 		if (dropOptionListInfo.Count == 0)
 		{
@@ -200,6 +201,7 @@ public class Communication
 					iUserNum = i + 4;
 					
 					isLogin = true;
+					joined = true;
 					break;
 				}
 			}
@@ -249,7 +251,7 @@ public class Communication
 			
 			
 		}
-		return true;
+		return joined;
 
 	}
 
@@ -393,7 +395,9 @@ public class Communication
 	/// </summary>
 	public void KaiGuanStartStopZhu(string name,bool bKai)
 	{
+		if (wcf == null) return;
 		string[] saHand = wcf.GetHandDatas();
+		if (saHand == null) return;
 		
 		foreach (string de in saHand)
 		{
@@ -432,7 +436,9 @@ public class Communication
 	/// </summary>
 	public void KaiGuanStartStopBei()
 	{
+		if (wcf == null) return;
 		string[] saHand = wcf.GetHandDatas();
+		if (saHand == null) return;
 
 		foreach (string de in saHand)
 		{
@@ -449,7 +455,9 @@ public class Communication
 	public void KaiGuanLamp()
 	{
 		
+		if (wcf == null) return;
 		string[] saHand = wcf.GetHandDatas();
+		if (saHand == null) return;
 		
 		foreach (string de in saHand)
 		{
