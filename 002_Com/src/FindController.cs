@@ -87,15 +87,15 @@ public class FindController : MonoSingleton<FindController> {
 	{
         float fop = float.Parse(op);
         // The old opening is read before the new one is sent; an unknown valve has an empty
-        // reading and float.Parse throws.
-        float oldop = float.Parse(GetShouFaKaiDu(famenname.ToUpper()));
+        // reading, so nothing is sent and false is returned.
+        float oldop;
+        if (!float.TryParse(GetShouFaKaiDu(famenname.ToUpper()), out oldop)) return false;
         if (Communication.Instance.SetShouFaKaiDu(famenname, op))
         {
-            // Dictionary keys are upper case, so a lower-case famenname updates the server but
-            // leaves the wheel unrotated.
-            if (FlashingControllerDic.ContainsKey(famenname))
+            // Dictionary keys are upper case, so the lookup upper-cases famenname.
+            if (FlashingControllerDic.ContainsKey(famenname.ToUpper()))
             {
-                FlashingControllerDic[famenname].GetComponentInChildren<FanmenZT>().SetRotating(fop, oldop);
+                FlashingControllerDic[famenname.ToUpper()].GetComponentInChildren<FanmenZT>().SetRotating(fop, oldop);
             }
             
             return true;
@@ -111,6 +111,7 @@ public class FindController : MonoSingleton<FindController> {
     /// <param name="famenname"></param>
     public void StartFlashing(string famenname)
     {
+        famenname = famenname.ToUpper();
         if (FlashingControllerDic.ContainsKey(famenname))
         {
             FlashingControllerDic[famenname].GetComponent<FlashingController>().StartFlashing(

@@ -94,8 +94,13 @@ public class DcsValveTests : IDisposable
         // A lower-case valve that QuickSearchBase registered first: its wheel still takes the opening.
         station.SetHand("V105;50");
         Poll();
-        Session.Run("add v105 QuickSearchBase", "add v105/famen_lun FanmenZT", "frame 300");
+        Session.Run("add v105 FlashingController", "add v105 QuickSearchBase", "add v105/famen_lun FanmenZT", "frame 300");
         Assert.Equal(180, Angle("v105"), 1);    // 2.5 turns
+        // Set by its lower-case name, its wheel turns again (0.25 turns); a valve the station has no opening for is refused.
+        Assert.True(FindController.Instance.SetFaMenRotate("v105", "55"));
+        Assert.False(FindController.Instance.SetFaMenRotate("V109", "55"));
+        Session.Run("frame 40");
+        Assert.Equal(270, Angle("v105"), 1);
         Assert.Empty(Engine.Exceptions);
     }
 
