@@ -108,7 +108,9 @@ public class ValveOpeningUIControl : MonoBehaviour {
     public void OpenOPSetting(string name) {
         child0.SetActive(true);
         slider.value = 0;
+        slider.onValueChanged.RemoveListener(SliderChange);
         slider.onValueChanged.AddListener(SliderChange);
+        input.onValueChanged.RemoveListener(InputChange);
         input.onValueChanged.AddListener(InputChange);
         tempFamenName = name.ToUpper();
         _famenName.text = tempFamenName;
