@@ -1,13 +1,12 @@
 using UnityEngine;
 
 public class kaimen1 : MonoBehaviour {
-    public static bool bo=false;
+    public bool bo=false;
 
     void OnMouseDown()
     {
         {
-            // bo is static and shared by every door using this script. True sets yaw -297.6, false
-            // sets -180.
+            // Each door keeps its own bo. True sets yaw -297.6, false sets -180.
             bo = !bo;
 
             if (!bo)

@@ -235,7 +235,7 @@ public class WalkTests
     public void ToolTasksSetTheirStepFlagsAndVoicePromptLoops()
     {
         Session.Start();
-        kaimen1.bo = ShiDian.bo = CaYou.gaicolorbool = daishoutao.shoutao1 = false;
+        ShiDian.bo = CaYou.gaicolorbool = daishoutao.shoutao1 = false;
         ShiYanBuZhou.buzhou = 0;
         foreach (var n in new[] { "锤子", "多余石棉板外", "新法兰垫片", "上法兰", "法兰螺母", "擦油布" }) Session.Run($"add {n} BoxCollider");
         Session.Run("add Hammer chuizi", "send Hammer OnTriggerEnter 多余石棉板外");
