@@ -418,14 +418,12 @@ namespace JALSAVO.UnityTcpClient
         }
 
         /// <summary>
-        /// Goes through the string form and double.Parse. The properties found this way are
-        /// doubles.
+        /// The properties found this way are doubles.
         /// </summary>
         private double GetPFDValue(PFDControlData pfdControl, PFDValueType valueType)
         {
             PropertyInfo p = pfdControl.GetType().GetProperty(valueType.ToString() + "Value");
-            var v = p.GetValue(pfdControl, null);
-            return double.Parse(v.ToString());
+            return (double)p.GetValue(pfdControl, null);
         }
 
         private void SendGetPFDInfo(string PFDName, PFDValueType valueType)

@@ -51,18 +51,18 @@ namespace JALSAVO.UnityTcpClient
         /// </summary>
         private void udpReceiveCallback(IAsyncResult ar)
         {
-            var client = ((UdpClient)ar.AsyncState);
-            System.Net.IPEndPoint e = null;
+            var client = (UdpClient)ar.AsyncState;
+            IPEndPoint remote = null;
             var data = new byte[0];
             try
             {
-                data = client.EndReceive(ar, ref e);
+                data = client.EndReceive(ar, ref remote);
             }
             catch
             { }
             if (data.Length != 0)
             {
-                ReceivedSearchDCSData?.Invoke(this, new ReceiveHeartDataEventArgs(data, e));
+                ReceivedSearchDCSData?.Invoke(this, new ReceiveHeartDataEventArgs(data, remote));
             }
             udpClient.BeginReceive(udpReceiveCallback, udpClient);
         }
@@ -95,7 +95,7 @@ namespace JALSAVO.UnityTcpClient
 
         private void udpSendCallback(IAsyncResult ar)
         {
-            var client = ((UdpClient)ar.AsyncState);
+            var client = (UdpClient)ar.AsyncState;
             client.EndSend(ar);
             client.BeginReceive(udpReceiveCallback, client);
         }
@@ -129,10 +129,10 @@ namespace JALSAVO.UnityTcpClient
 
         private void asyncCallbackSend(IAsyncResult ar)
         {
-            var t = (TcpClientState)ar.AsyncState;
+            var state = (TcpClientState)ar.AsyncState;
             try
             {
-                t.NetworkStream.EndWrite(ar);
+                state.NetworkStream.EndWrite(ar);
             }
             catch (Exception ex)
             {

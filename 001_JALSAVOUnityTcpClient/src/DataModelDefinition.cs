@@ -35,7 +35,7 @@ namespace JALSAVO.UnityTcpClient
         public UnityCommandCategory Category { get; set; }
 
         /// <summary>
-        /// The shown code sets "Read" or "Write" here for PFD commands.
+        /// CommunicationService sets "Read" or "Write" here for PFD commands.
         /// </summary>
         public string UnityCommandAction { get; set; }
 

@@ -21,13 +21,13 @@ namespace JALSAVO.UnityTcpClient
             {
                 string json = Encoding.UTF8.GetString(data);
                 JObject j = JObject.Parse(json);
-                var command = j.ToObject(typeof(UnityCommand)) as UnityCommand;
+                var command = j.ToObject<UnityCommand>();
                 switch (command.Category)
                 {
-                    case UnityCommandCategory.PFDData: return j.ToObject(typeof(UnityPFDDataCommand)) as UnityPFDDataCommand;
-                    case UnityCommandCategory.Talk: return j.ToObject(typeof(UnityTalkCommand)) as UnityTalkCommand;
-                    case UnityCommandCategory.Login: return j.ToObject(typeof(UnityLoginCommand)) as UnityLoginCommand;
-                    case UnityCommandCategory.SearchDCS: return j.ToObject(typeof(UnitySearchDCSCommand)) as UnitySearchDCSCommand;
+                    case UnityCommandCategory.PFDData: return j.ToObject<UnityPFDDataCommand>();
+                    case UnityCommandCategory.Talk: return j.ToObject<UnityTalkCommand>();
+                    case UnityCommandCategory.Login: return j.ToObject<UnityLoginCommand>();
+                    case UnityCommandCategory.SearchDCS: return j.ToObject<UnitySearchDCSCommand>();
                     default: return null;
                 }
             }
@@ -49,19 +49,19 @@ namespace JALSAVO.UnityTcpClient
             try
             {
                 int packageLen = data[0] * 256 + data[1];
-                var data1 = new byte[packageLen - 2];
-                Buffer.BlockCopy(data, 2, data1, 0, packageLen - 2);
+                var body = new byte[packageLen - 2];
+                Buffer.BlockCopy(data, 2, body, 0, packageLen - 2);
 
-                var cmd = Resolve(data1);
+                var cmd = Resolve(body);
                 if (cmd != null)
                     result.Add(cmd);
 
                 int rem = data.Length - packageLen;
                 if (rem > 0)
                 {
-                    var data2 = new byte[rem];
-                    Buffer.BlockCopy(data, packageLen, data2, 0, rem);
-                    result.AddRange(ResolveToList(data2));
+                    var rest = new byte[rem];
+                    Buffer.BlockCopy(data, packageLen, rest, 0, rem);
+                    result.AddRange(ResolveToList(rest));
                 }
             }
             catch { }
@@ -79,13 +79,13 @@ namespace JALSAVO.UnityTcpClient
                 JObject j = JObject.FromObject(command);
                 string json = j.ToString().Replace("\r\n", "");
                 byte[] data = Encoding.UTF8.GetBytes(json);
-                byte[] data1 = new byte[data.Length + 2];
+                byte[] packet = new byte[data.Length + 2];
                 // The size including the header must not exceed 65535, because only two bytes hold
                 // it.
-                data1[0] = (byte)((data.Length + 2) / 256);
-                data1[1] = (byte)((data.Length + 2) % 256);
-                Buffer.BlockCopy(data, 0, data1, 2, data.Length);
-                return data1;
+                packet[0] = (byte)((data.Length + 2) / 256);
+                packet[1] = (byte)((data.Length + 2) % 256);
+                Buffer.BlockCopy(data, 0, packet, 2, data.Length);
+                return packet;
             }
             catch
             { }
