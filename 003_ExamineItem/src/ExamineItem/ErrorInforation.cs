@@ -68,15 +68,15 @@ namespace ExamineItem
             Transform obj = GameObject.Find("SkillExaminationItem").transform;
             Transform traObj = obj.FindObjChilds(traget);
             //组建新的对象组
-            object[] os = new object[messageBlock.Length - 3];
-            for (int i = 0; i < os.Length; i++)
+            object[] args = new object[messageBlock.Length - 3];
+            for (int i = 0; i < args.Length; i++)
             {
                 // Arguments keep Json.NET's types: whole numbers arrive as long, decimals as
                 // double.
-                os[i] = messageBlock[i + 3];
+                args[i] = messageBlock[i + 3];
             }
             //通过反射调用方法
-            ReflectionFactory.ReflectionInvokeMethod(traObj, methodName, className, os);
+            ReflectionFactory.ReflectionInvokeMethod(traObj, methodName, className, args);
 
         }   
     }

@@ -19,8 +19,7 @@ namespace ToolHelper
             // Path is relative to a Resources folder and has no file extension. If no asset is
             // found, Load returns null and reading .text throws.
             string jsonData = UnityEngine.Resources.Load<UnityEngine.TextAsset>(path).text;
-            T data = JsonConvert.DeserializeObject<T>(jsonData);
-            return data;
+            return JsonConvert.DeserializeObject<T>(jsonData);
         }
     }
 }

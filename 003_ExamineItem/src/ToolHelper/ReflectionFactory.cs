@@ -16,8 +16,7 @@ namespace ToolHelper
             Assembly assembly = Assembly.GetExecutingAssembly();
             // itemClassName must be the full, case-sensitive name with namespace, e.g.
             // ExamineItem.SequenceStage. If no type matches, the result is null.
-            object targetObject = assembly.CreateInstance(itemClassName, false, BindingFlags.Default, null, null, null, null);
-            return (T)targetObject;
+            return (T)assembly.CreateInstance(itemClassName, false, BindingFlags.Default, null, null, null, null);
         }
         /// <summary>
         /// 反射方法，根据操作调用相应的方法
