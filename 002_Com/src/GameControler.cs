@@ -38,19 +38,19 @@ public class GameControler : MonoBehaviour
 
     private void StartYiLiu(params object[] args)
     {
-        bool flag = (bool)args[0];
-        _yiLiuEff.SetActive(flag);
+        bool active = (bool)args[0];
+        _yiLiuEff.SetActive(active);
     }
 
     private void StartJingPen(params object[] args)
     {
-        bool flag = (bool)args[0];
-        _JingPenEff.SetActive(flag);
+        bool active = (bool)args[0];
+        _JingPenEff.SetActive(active);
     }
     private void StartRenLiu(params object[] args)
     {
-        bool flag = (bool)args[0];
-        renliupenpao.SetActive(flag);
+        bool active = (bool)args[0];
+        renliupenpao.SetActive(active);
 
         // The back button is shown when the 10 timer expires, whether the flag turned the effect
         // on or off.

@@ -63,10 +63,10 @@ public class ThreeDView : TF_Singleton<ThreeDView>
     /// </summary>
     private void YoucheMove(params object[] values)
     {
-        float value1 = (float)values[0];
+        float height = (float)values[0];
         // Negative heights clamp to 0, and only y changes while x and z stay.
-        value1 = value1 > 0 ? value1 : 0;
-        youche.transform.localPosition = new Vector3(youche.transform.localPosition.x, value1, youche.transform.localPosition.z);
+        height = height > 0 ? height : 0;
+        youche.transform.localPosition = new Vector3(youche.transform.localPosition.x, height, youche.transform.localPosition.z);
     }
 
     private void SetRotatingShaftRotate(params object[] values)
@@ -85,12 +85,12 @@ public class ThreeDView : TF_Singleton<ThreeDView>
     /// <param name="values"></param>
     private void TopDriveRotSpeed(params object[] values)
     {
-        float value1 = (float)values[0];
-        int value2 = (int)values[1];
-        value1 = value1 > 0 ? value1 : 0;
+        float speed = (float)values[0];
+        int direction = (int)values[1];
+        speed = speed > 0 ? speed : 0;
         // values[1] gives direction by its sign. E.g. speed 30, direction 1 at 60 fps: 30*1*10/60
         // = 5 degrees per call, about the spindle's own y axis only.
-        TopGripSpindle.transform.Rotate(new Vector3(0, value1 * value2 * 10 * Time.deltaTime, 0));
+        TopGripSpindle.transform.Rotate(new Vector3(0, speed * direction * 10 * Time.deltaTime, 0));
     }
 
 }

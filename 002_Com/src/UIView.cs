@@ -568,8 +568,8 @@ public class UIView : TF_Singleton<UIView>
         carr = carr > 0 ? carr : 0;
         // Example: 7.68 shows "10.00" and puts the vernier at y = 10 × 69 / 10 = 69. Negative
         // heights show as 0. This handler is not throttled.
-        youcheHeight.text = (carr / 0.768f).ToString("0.00");
-        youcheHeightByUIImage.localPosition = new Vector3(youcheHeightByUIImage.transform.localPosition.x, carr / 0.768f * 69f / 10, youcheHeightByUIImage.transform.localPosition.z);
+        youcheHeight.text = (carr / DataControl.DataAnd3DRate).ToString("0.00");
+        youcheHeightByUIImage.localPosition = new Vector3(youcheHeightByUIImage.transform.localPosition.x, carr / DataControl.DataAnd3DRate * 69f / 10, youcheHeightByUIImage.transform.localPosition.z);
     }
     /// <summary>
     /// 井深改变
@@ -1056,11 +1056,11 @@ public class UIView : TF_Singleton<UIView>
         // value[0] is true while drilling. Water and bit spin update on every call, but cuttings
         // update only while drilling. Up to 7.5 the bit moves in the view; past 7.5 the bit stays
         // put and the strata scroll instead.
-        bool flag = (bool)value[0];
+        bool isDrilling = (bool)value[0];
         float val = (float)tempData.runnerWagonSpeed;
         JugdeWaterState();//判断是否走水
         ZuanTou_3DRotate();//钻头转动
-        if (flag)
+        if (isDrilling)
         {
             JugdeSuiShiState();//判断是否产生碎屑
             //钻井
@@ -1246,11 +1246,11 @@ public class UIView : TF_Singleton<UIView>
             }
             else
             {
-                Transform child_child = diceng.GetChild(4);
+                Transform last = diceng.GetChild(4);
                 // Moves the last child by 5320 units times calMark and makes it the first sibling.
                 // The two wrap distances differ (5340 and 5320).
-                child_child.position = diceng.GetChild(4).position + calMark * new Vector3(0, 5320, 0);
-                child_child.SetAsFirstSibling();
+                last.position = diceng.GetChild(4).position + calMark * new Vector3(0, 5320, 0);
+                last.SetAsFirstSibling();
             }
             lengthdt = 0;
         }

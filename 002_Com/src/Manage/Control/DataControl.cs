@@ -711,8 +711,8 @@ namespace Manage.Control
         /// <param name="value"></param>
         public virtual void SetWellDepth(params object[] values)
         {
-            float my = (float)values[0];
-            data.wellDepth =my;
+            float wellDepth = (float)values[0];
+            data.wellDepth =wellDepth;
             GlobalEvent.DispatchEvent(Manage.Control.PropertyConst.GetVolume, GetInletDisplacement(), GetExportVolume());
         }
         /// <summary>
@@ -781,14 +781,14 @@ namespace Manage.Control
             // Height moves with the speed from the previous call before the new input is read, so
             // operator input takes effect one tick later.
             SetRunnerWagonHeight(Time.fixedDeltaTime);//防止超过范围，所以先修改下钻机高度，做个检验，判定是否下一步v的插值处理
-            float my = (float)values[0];
+            float speed = (float)values[0];
             // While mechanicalSpeed is positive, the drilling branch owns runnerWagonSpeed and the
             // input value is dropped.
             if (data.mechanicalSpeed > 0)
             {
                 return;
             }
-            data.runnerWagonSpeed = my;
+            data.runnerWagonSpeed = speed;
         }
 
         /// <summary>
@@ -1004,8 +1004,8 @@ namespace Manage.Control
         /// <param name="value"></param>
         public virtual void SetHookWeight(params object[] values)
         {
-            float my = (float)values[0];
-            data.HookWeight = my;
+            float hookWeight = (float)values[0];
+            data.HookWeight = hookWeight;
         }
         /// <summary>
         /// 设置钻压
@@ -1022,8 +1022,8 @@ namespace Manage.Control
             // Arguments are (value as float, source, direction as int). The direction is read only
             // for sources other than "UI" and is kept for the GetTopDriveRotSpeed dispatch.
             float value_Number = (float)value[0];
-            string isPhone = value[1].ToString();
-            if (isPhone!="UI")
+            string source = value[1].ToString();
+            if (source!="UI")
             {
                 dir=(int)value[2];
             }          
@@ -1034,7 +1034,7 @@ namespace Manage.Control
             // The UI adds a step. Other sources set an absolute speed of value * 1.1 * dir; for
             // example, 50 with dir -1 gives -55. Both paths are clamped to the rotation range,
             // -110..110 by default.
-            if (isPhone == "UI")
+            if (source == "UI")
             {
                 data.topDriveRotSpeed += 1 * value_Number;
             }
@@ -1053,9 +1053,9 @@ namespace Manage.Control
         /// <param name="value"></param>
         public virtual void SetRunnerWagonMinRotSpeed(params object[] values)
         {
-            double my = (double)values[0];
+            double minRotate = (double)values[0];
             bool ishigh = (bool)values[1];
-            runnerWagonMinDeviceRotate = my;
+            runnerWagonMinDeviceRotate = minRotate;
         }
         /// <summary>
         /// 设置钻机上料动作限制
@@ -1063,9 +1063,9 @@ namespace Manage.Control
         /// <param name="value"></param>
         public virtual void SetRunnerWagonMaxRotSpeed(params object[] values)
         {
-            double my = (double)values[0];
+            double maxRotate = (double)values[0];
             bool ishigh = (bool)values[1];
-            runnerWagonMaxDeviceRotate = my;         
+            runnerWagonMaxDeviceRotate = maxRotate;         
         }
         /// <summary>
         /// 顶部泥浆值
@@ -1093,9 +1093,9 @@ namespace Manage.Control
         /// <param name="value"></param>
         public virtual void SetRunnerWagonMinMudAmound(params object[] values)
         {
-            double my = (double)values[0];
+            double minMudAmount = (double)values[0];
             bool ishigh = (bool)values[1];           
-            runnerWagonMinMudAmound = my;
+            runnerWagonMinMudAmound = minMudAmount;
         }
         /// <summary>
         /// 设置钻机下料动作限制
@@ -1103,9 +1103,9 @@ namespace Manage.Control
         /// <param name="value"></param>
         public virtual void SetRunnerWagonMaxMudAmound(params object[] values)
         {
-            double my = (double)values[0];
+            double maxMudAmount = (double)values[0];
             bool ishigh = (bool)values[1];
-            runnerWagonMaxMudAmound = my;
+            runnerWagonMaxMudAmound = maxMudAmount;
         }
 
         public virtual void SetTopDriveTorque()
@@ -1318,7 +1318,6 @@ namespace Manage.Control
                     for (int i = 0; i < Mathf.Abs(drillLenght); i++)//处理卸钻杆单根的情况,从数组中删除
                     {
                         // Same removal, without loading the hook.
-                        DrillTool tool = data.allDrillToolsList[currentAllCount - 1 - i];
                         data.allDrillToolsList.RemoveAt(currentAllCount - 1 - i);
                     }
                     data.isHoodrillNull = false;
