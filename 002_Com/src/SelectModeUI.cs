@@ -65,17 +65,15 @@ public class SelectModeUI : BaseUI
         OKNextBtn = uiRoot.Find("OKNextBtn").GetComponent<Button>();
         OKUptBtn = uiRoot.Find("OKUptBtn").GetComponent<Button>();
         HSEBtn = uiRoot.Find("HSEBtn").GetComponent<Button>();
-        InitUI_1();
+        InitPdfUI();
         InitUIEvent();
     }
 
     private void InitUIEvent()
     {
-        // The integers are cast straight to SelectOperMode. They must keep lining up with
-        // TechnologyLearning, SDAndDCSOperate and EquipmentToLearn in OnNextOKClick's switch.
-        TechnologyLearningBtn.onClick.AddListener(() => { OnSelectClickEvent(1); });
-        SDAndDCSOperateBtn.onClick.AddListener(() => { OnSelectClickEvent(2); });
-        EquipmentToLearnBtn.onClick.AddListener(() => { OnSelectClickEvent(3); });
+        TechnologyLearningBtn.onClick.AddListener(() => { OnSelectClickEvent((int)SelectOperMode.TechnologyLearning); });
+        SDAndDCSOperateBtn.onClick.AddListener(() => { OnSelectClickEvent((int)SelectOperMode.SDAndDCSOperate); });
+        EquipmentToLearnBtn.onClick.AddListener(() => { OnSelectClickEvent((int)SelectOperMode.EquipmentToLearn); });
         // 下一步：溢流演练（起钻、下钻、钻进），与本界面同级，返回登录界面
         OKNextBtn.onClick.AddListener(() => { UIMgr.GetInstance().OpenUI(TypeUI.SelectYiLiuModeUI); UIMgr.GetInstance().CloseUI(TypeUI.SelectModeUI); });
         OKUptBtn.onClick.AddListener(OKUptBtnClick);
@@ -89,9 +87,9 @@ public class SelectModeUI : BaseUI
         //HSE
         HSEBtn.onClick.AddListener(() =>
         {
-            // Mode 4 has no case in OnNextOKClick, so nothing opens from that call. Only EnterHSE
+            // HSE has no case in OnNextOKClick, so nothing opens from that call. Only EnterHSE
             // changes the screen, with the mode already stored on GameInit.
-            OnSelectClickEvent(4);
+            OnSelectClickEvent((int)SelectOperMode.HSE);
             EnterHSE();
         });
     }
@@ -191,7 +189,7 @@ public class SelectModeUI : BaseUI
 
     #region PDF观看部分
 
-    public void InitUI_1()
+    public void InitPdfUI()
     {
         井控概念 = uiRoot.Find("FirstSelectBg/井控概念").GetComponent<Button>();
         井控相关概念 = uiRoot.Find("FirstSelectBg/井控相关概念").GetComponent<Button>();
@@ -224,10 +222,10 @@ public class SelectModeUI : BaseUI
         // The close button sits inside the PDF viewer's internal hierarchy. Renaming that child
         // breaks this lookup.
         ClosePDFPanelBtn = uiRoot.Find("SecondSelectBg/PDFViewer/_Internal/CloseBtn").GetComponent<Button>();
-        InitUIEvent_1();
+        InitPdfUIEvent();
     }
 
-    private void InitUIEvent_1()
+    private void InitPdfUIEvent()
     {
         // Every topic except 井控相关概念 opens the same PDF path. "PDF" picks the viewer branch in
         // OnSelectClickEvent.

@@ -33,11 +33,9 @@ public class SelectYiLiuModeUI : BaseUI
 
     private void InitUIEvent()
     {
-        // 1 to 3 are cast to SelectYiLiuMode. They must match the enum's 起钻, 下钻 and 钻进 values used
-        // in OnNextOKClick.
-        qizuanBtn.onClick.AddListener(() => { OnSelectClickEvent(1); });
-        xiazuanBtn.onClick.AddListener(() => { OnSelectClickEvent(2); });
-        zuanjinBtn.onClick.AddListener(() => { OnSelectClickEvent(3); });
+        qizuanBtn.onClick.AddListener(() => { OnSelectClickEvent((int)SelectYiLiuMode.起钻); });
+        xiazuanBtn.onClick.AddListener(() => { OnSelectClickEvent((int)SelectYiLiuMode.下钻); });
+        zuanjinBtn.onClick.AddListener(() => { OnSelectClickEvent((int)SelectYiLiuMode.钻进); });
         OKNextBtn.onClick.AddListener(OnNextOKClick);
         OKUptBtn.onClick.AddListener(OKUptBtnClick);
     }
