@@ -187,16 +187,16 @@ public class Communication
 				return false;
 			}
 			// The user ID sent to the server is "localIP uid".
-			string ipip1 = GetIP() + " " + _InputUID;
+			string userID = GetIP() + " " + _InputUID;
 			_TeamID = _InputTeamID;
-			_UserID = ipip1;
+			_UserID = userID;
 			_ServerIP = _InputServerIP;
 			
 			// Tries slots 1 to 5 and stops at the first the database accepts; slot i maps to user
 			// number i+4 (5 to 9), and 5 stays if none is accepted.
 			for (int i = 1; i <= 5; i++)
 			{
-				if (sqlhelp.UpdateMultiUserWC12345(ipip1, _InputTeamID, i) == true)
+				if (sqlhelp.UpdateMultiUserWC12345(userID, _InputTeamID, i) == true)
 				{
 					iUserNum = i + 4;
 					

@@ -50,14 +50,13 @@ public class FanmenZT : MonoBehaviour
 		// Waits for the server poll to fill the opening table; if parsing fails, the wheel is set
 		// for opening 0.
 		yield return new WaitForSeconds(2);
-		string name = this.transform.parent.name;
-		float value1 = 0;
-		if (float.TryParse(Communication.Instance.GetShouFaKaiDu(transform.parent.name.ToUpper()), out value1))
+		float opening = 0;
+		if (float.TryParse(Communication.Instance.GetShouFaKaiDu(transform.parent.name.ToUpper()), out opening))
 		{
 
 		}
-		SetRotating(value1, 0);
-		currentOp = value1;
+		SetRotating(opening, 0);
+		currentOp = opening;
 	}
 
 	private void Reset()

@@ -62,7 +62,7 @@ public class ValveOpeningUIControl : MonoBehaviour {
                 }
                 // Out-of-range values keep the popup open with an error; 100 passes, 100.5 does
                 // not.
-                if (newvalue > 100 || newvalue < 0 || _NewOP == null) {
+                if (newvalue > maxRange || newvalue < 0 || _NewOP == null) {
                     _ErrorText.text = ("请输入正确阀开度:0-100");
                 }
                 else {

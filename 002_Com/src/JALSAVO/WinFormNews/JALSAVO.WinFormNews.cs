@@ -91,7 +91,7 @@ namespace JALSAVO.WinFormNews
         /// <returns></returns>
         public bool InsertIntoMultiUser_Teams(string UID, string TName, int NC_Num, int WC_Num, string CTime)
         {
-            bool flag = false;
+            bool succeeded = false;
             SqlCommand cmd = new SqlCommand(string.Empty, connection);
             // The creator takes inner slot NC1 right away, and every team starts in WAITING.
             string sql = "INSERT INTO MultiUser_Teams(UID,TeamName,TeamNC_Num,TeamWC_Num,CreateTime,TeamState,NC1) VALUES (@UID,@TName,@NC_Num,@WC_Num,@CTime,'WAITING',@UID)";
@@ -104,7 +104,7 @@ namespace JALSAVO.WinFormNews
             try
             {
                 cmd.ExecuteNonQuery();
-                flag = true;
+                succeeded = true;
             }
             catch
             {
@@ -112,7 +112,7 @@ namespace JALSAVO.WinFormNews
             }
 
             // True only when the INSERT ran without an exception.
-            return flag;
+            return succeeded;
 
         }
         /// <summary>
@@ -149,7 +149,7 @@ namespace JALSAVO.WinFormNews
         /// <param name="TeamID"></param>
         public bool UpdateMultiUser_Teams(string TeamID)
         {
-            bool flag = false;
+            bool succeeded = false;
             SqlCommand cmd = new SqlCommand(string.Empty, connection);
             // The state is set to WORKING whatever the current state is.
             cmd.CommandText = "Update MultiUser_Teams Set TeamState = 'WORKING' Where id=@TeamID";
@@ -157,13 +157,13 @@ namespace JALSAVO.WinFormNews
             try
             {
                 cmd.ExecuteNonQuery();
-                flag = true;
+                succeeded = true;
             }
             catch
             {
 
             }
-            return flag;
+            return succeeded;
         }
         /// <summary>
         /// 根据teamId删除本条Team记录，包括Team信息和Team用户信息
@@ -171,7 +171,7 @@ namespace JALSAVO.WinFormNews
         /// <param name="TeamID"></param>
         public bool DeleteFromMultiUser_Teams(string TeamID)
         {
-            bool flag = false;
+            bool succeeded = false;
             SqlCommand cmd = new SqlCommand(string.Empty, connection);
             // Team members live in the slot columns of this same row, so deleting the row also
             // removes the team's user assignments.
@@ -180,13 +180,13 @@ namespace JALSAVO.WinFormNews
             try
             {
                 cmd.ExecuteNonQuery();
-                flag = true;
+                succeeded = true;
             }
             catch
             {
 
             }
-            return flag;
+            return succeeded;
         }
         /// <summary>
         /// 通过teamId获得Team名称和用户数量

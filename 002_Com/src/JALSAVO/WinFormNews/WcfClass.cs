@@ -101,7 +101,7 @@ namespace JALSAVO.WinFormNews
         /// </summary>
         public bool init(int iautoCount, int ihandCount)
         {
-            bool flag = false;
+            bool succeeded = false;
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://" + strServerIP + ":8081/WindowsService/WCF/WcfEndpoint/init?iautoCount=" + iautoCount.ToString() + "&ihandCount=" + ihandCount.ToString());
             request.Method = "GET";
             using (WebResponse response = request.GetResponse())
@@ -109,10 +109,10 @@ namespace JALSAVO.WinFormNews
                 string str = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
                 if (str.ToUpper().Contains("TRUE"))
                 {
-                    flag = true;
+                    succeeded = true;
                 }
             }
-            return flag;
+            return succeeded;
         }
 
         /// <summary>
@@ -177,7 +177,7 @@ namespace JALSAVO.WinFormNews
         /// </summary>
         public bool SetAutoDatas(string[] str)
         {
-            bool flag = false;
+            bool succeeded = false;
             string strs = str[0];
             for (int i = 1; i < str.Length; i++)
             {
@@ -189,13 +189,13 @@ namespace JALSAVO.WinFormNews
             request.Method = "GET";
             using (WebResponse response = request.GetResponse())
             {
-                string str3 = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
-                if (str3.ToUpper().Contains("TRUE"))
+                string reply = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
+                if (reply.ToUpper().Contains("TRUE"))
                 {
-                    flag = true;
+                    succeeded = true;
                 }
             }
-            return flag;
+            return succeeded;
         }
 
         /// <summary>
@@ -203,7 +203,7 @@ namespace JALSAVO.WinFormNews
         /// </summary>
         public bool SetHandDatas(string[] str)
         {
-            bool flag = false;
+            bool succeeded = false;
             string strs = str[0];
             for (int i = 1; i < str.Length; i++)
             {
@@ -215,20 +215,20 @@ namespace JALSAVO.WinFormNews
             request.Method = "GET";
             using (WebResponse response = request.GetResponse())
             {
-                string str3 = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
-                if (str3.ToUpper().Contains("TRUE"))
+                string reply = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
+                if (reply.ToUpper().Contains("TRUE"))
                 {
-                    flag = true;
+                    succeeded = true;
                 }
             }
-            return flag;
+            return succeeded;
         }
         /// <summary>
         /// json is URL-encoded as UTF-8, so any text can travel in the query string.
         /// </summary>
         public bool WriteListFromClient(string json)
         {
-            bool flag = false;
+            bool succeeded = false;
             Encoding encoding = Encoding.GetEncoding("UTF-8");
             string requestUriString = "http://" + strServerIP + ":8081/WindowsService/WCF/WcfEndpoint/WriteListFromClient?json=" + HttpUtility.UrlEncode(json, encoding);
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(requestUriString);
@@ -238,10 +238,10 @@ namespace JALSAVO.WinFormNews
                 string str = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
                 if (str.ToUpper().Contains("TRUE"))
                 {
-                    flag = true;
+                    succeeded = true;
                 }
             }
-            return flag;
+            return succeeded;
         }
 
         /// <summary>
@@ -249,38 +249,38 @@ namespace JALSAVO.WinFormNews
         /// </summary>
         public bool WriteListInfoMulti(string str, string strUserID_Shou)
         {
-            bool flag = false;
+            bool succeeded = false;
             Encoding encoding = Encoding.GetEncoding("UTF-8");
             string requestUriString = "http://" + strServerIP + ":8081/WindowsService/WCF/WcfEndpoint/WriteListInfoMulti?str=" + HttpUtility.UrlEncode(str, encoding) + "&strUserID_Shou=" + HttpUtility.UrlEncode(strUserID_Shou, encoding);
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(requestUriString);
             request.Method = "GET";
             using (WebResponse response = request.GetResponse())
             {
-                string str3 = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
-                if (str3.ToUpper().Contains("TRUE"))
+                string reply = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
+                if (reply.ToUpper().Contains("TRUE"))
                 {
-                    flag = true;
+                    succeeded = true;
                 }
             }
-            return flag;
+            return succeeded;
         }
 
         public bool WriteListInfoSingle(string str, int iUserID_Shou)
         {
-            bool flag = false;
+            bool succeeded = false;
             Encoding encoding = Encoding.GetEncoding("UTF-8");
             string requestUriString = "http://" + strServerIP + ":8081/WindowsService/WCF/WcfEndpoint/WriteListInfoSingle?str=" + HttpUtility.UrlEncode(str, encoding) + "&iUserID_Shou=" + iUserID_Shou.ToString();
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(requestUriString);
             request.Method = "GET";
             using (WebResponse response = request.GetResponse())
             {
-                string str3 = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
-                if (str3.ToUpper().Contains("TRUE"))
+                string reply = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
+                if (reply.ToUpper().Contains("TRUE"))
                 {
-                    flag = true;
+                    succeeded = true;
                 }
             }
-            return flag;
+            return succeeded;
         }
 
         /// <summary>
@@ -304,10 +304,9 @@ namespace JALSAVO.WinFormNews
                 HttpWebResponse response = (HttpWebResponse)request.GetResponse();
                 string strHj = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
                 response.Close();
-                string strRes = strHj;
                 string strResNew = string.Empty;
                 int iJd = strHj.LastIndexOf(':');
-                strResNew = strRes.Substring(iJd + 2);
+                strResNew = strHj.Substring(iJd + 2);
                 strResNew = strResNew.Replace("\"}", string.Empty);
 
                 return strResNew;
@@ -413,7 +412,7 @@ namespace JALSAVO.WinFormNews
         /// </summary>
         private static bool JoinToDcs(string dcsIP, string currentIP)
         {
-            bool flag = false;
+            bool succeeded = false;
             Encoding encoding = Encoding.GetEncoding("UTF-8");
             string requestUriString = "http://" + dcsIP + ":8081/WindowsService/WCF/WcfEndpoint/ReadUidAndJoin?strWCIP=" + currentIP;
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(requestUriString);
@@ -423,11 +422,11 @@ namespace JALSAVO.WinFormNews
                 string str = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
                 if (str.ToUpper().Contains("TRUE"))
                 {
-                    flag = true;
+                    succeeded = true;
                     isJoin = true;
                 }
             }
-            return flag;
+            return succeeded;
         }
 
         /// <summary>
@@ -449,8 +448,7 @@ namespace JALSAVO.WinFormNews
                 input = input.Replace("]}", string.Empty);
                 strArray = input.Split(new char[] { ',' });
             }
-            System.Collections.Generic.List<string[]> questionList = getQuestionState(strArray); //处理服务器传来的信息
-            return questionList;
+            return getQuestionState(strArray); //处理服务器传来的信息
 
         }
 
