@@ -41,7 +41,7 @@ public class DragableCard : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
         {
             // World-space gap between the card's origin and the pressed point, so the card does
             // not jump to the cursor.
-            posOffset = (rt as Transform).transform.position - v3;
+            posOffset = rt.transform.position - v3;
         }
         // Set even if the conversion failed. In that case posOffset keeps its last value, which is
         // zero after a completed drag.
@@ -88,7 +88,7 @@ public class DragableCard : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
         if (isDrag)
             if (RectTransformUtility.ScreenPointToWorldPointInRectangle(rt, eventData.position, eventData.pressEventCamera, out v3))
             {
-                (rt as Transform).transform.position = posOffset + v3;
+                rt.transform.position = posOffset + v3;
             }
     }
 
@@ -151,19 +151,19 @@ public class DragableCard : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
     private void Scale(float fDetla)
     {
         Debug.Log(fDetla);
-        (rt as Transform).transform.localScale = new Vector3((rt as Transform).transform.localScale.x + fDetla,
-       (rt as Transform).transform.localScale.y + fDetla, 1);
+        rt.transform.localScale = new Vector3(rt.transform.localScale.x + fDetla,
+       rt.transform.localScale.y + fDetla, 1);
         // Only x is compared, which relies on x and y having been changed together. Example: 3.9 +
         // 0.2 = 4.1 is clamped to ScaleMax 4.
-        if ((rt as Transform).transform.localScale.x < ScaleMin)
+        if (rt.transform.localScale.x < ScaleMin)
         {
-            (rt as Transform).transform.localScale = Vector3.one * ScaleMin;
+            rt.transform.localScale = Vector3.one * ScaleMin;
         }
-        else if ((rt as Transform).transform.localScale.x > ScaleMax)
+        else if (rt.transform.localScale.x > ScaleMax)
         {
-            (rt as Transform).transform.localScale = new Vector3(ScaleMax, ScaleMax, 1);
+            rt.transform.localScale = new Vector3(ScaleMax, ScaleMax, 1);
         }
         // MoveBack reads fScale to widen the allowed band as the card grows.
-        fScale = (rt as Transform).transform.localScale.x;
+        fScale = rt.transform.localScale.x;
     }
 }

@@ -37,7 +37,7 @@ public class PlayVideoOnUGUIdnati : MonoBehaviour
     private void Update()
     {
         // Duration in seconds, e.g. 300 frames at 30 fps gives 10.
-        m_time = (float)videoPlayer.frameCount / (float)videoPlayer.frameRate;
+        m_time = (float)videoPlayer.frameCount / videoPlayer.frameRate;
         if (Input.GetMouseButtonUp(0))
         {
             // huabool is set by huadongtiao when the slider is pressed; releasing the mouse seeks

@@ -423,8 +423,7 @@ public class ReceiveInfo : MonoBehaviour
     /// </summary>
     private double PumpVolume(bool _switchValue, float pumpSpeed)
     {
-        int num = _switchValue ? 1 : 0;
-        return num * pumpSpeed;
+        return (_switchValue ? 1 : 0) * pumpSpeed;
     }
     private bool currentValue;
     /// <summary>
@@ -433,7 +432,6 @@ public class ReceiveInfo : MonoBehaviour
     /// </summary>
     public void eRR_onOrOff(bool value)
     {
-        bool curValue = value;
         if (this.currentValue == value)
         {
             if (this.currentValue == value)

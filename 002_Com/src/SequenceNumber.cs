@@ -31,7 +31,7 @@ public class SequenceNumber : MonoBehaviour,IDeliveryDateToStage
 
        // stageOperate must be an ItemStage whose result has a bool at slot 0, otherwise the cast
        // throws.
-       if((bool)((object[])( stageOperate as ItemStage).DisposeCurrentStageInformation(operateNumbers[index]))[0])
+       if((bool)stageOperate.DisposeCurrentStageInformation(operateNumbers[index])[0])
        {
             Debug.Log("正确");
             index++;
@@ -60,11 +60,10 @@ public class SequenceNumber : MonoBehaviour,IDeliveryDateToStage
       List <int> set=new List<int>();
         for (int i= 0;i< targetStages.Length;i++)
         {
-            int a = int.Parse(targetStages[i].ToString());
-            set.Add(a);
+            set.Add(int.Parse(targetStages[i].ToString()));
         }
 
-       var stage =( GetComponent<ExamineOperate>().stageOperate as ItemStage).rootStage as SequenceStage;
+       var stage = GetComponent<ExamineOperate>().stageOperate.rootStage as SequenceStage;
         if(stage!=null)
         {
             stage.SetCurrentStage(set);

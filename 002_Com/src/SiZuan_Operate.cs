@@ -18,7 +18,7 @@ public class SiZuan_Operate : MonoBehaviour {
     /// </summary>
     private void OnMouseDown()
     {
-        if (type == global::TriggerType.Rot)// 对象的类型是旋转的
+        if (type == TriggerType.Rot)// 对象的类型是旋转的
         { 
             isOn = !isOn;
             if (isOn)

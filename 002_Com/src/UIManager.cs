@@ -20,8 +20,7 @@ public class UIManager : MonoBehaviour
     /// </summary>
     public void Init()
     {
-        string strText = string.Empty;
-        Text_promptMessage.text = strText;
+        Text_promptMessage.text = string.Empty;
     }
 
 	//Update is called once per frame

@@ -112,7 +112,7 @@ public class ZhuanhuanScenes : MonoBehaviour
 	//回归到出水口的位置跳转
 	public void guiwei(){
 		player.transform.position = new Vector3 (-23.38f, 0.0f, -10.73f);
-		player.transform.rotation = new Quaternion (0.0f, 0.0f,0.0f,1.0f);
+		player.transform.rotation = Quaternion.identity;
 		
 	}
 	public void jintui(){
