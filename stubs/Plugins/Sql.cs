@@ -12,7 +12,7 @@ namespace SQLite4Unity3d
         public SQLiteConnection(string databasePath) : base(databasePath)
         {
             // As Unity's SQLite does, take "text" in a WHERE as a string when no column has that name.
-            SQLitePCL.raw.sqlite3_db_config(Handle, 1013 /* SQLITE_DBCONFIG_DQS_DML */, 1, out int _);
+            SQLitePCL.raw.sqlite3_db_config(Handle, SQLitePCL.raw.SQLITE_DBCONFIG_DQS_DML, 1, out int _);
         }
     }
 }

@@ -10,7 +10,7 @@ using JALSAVO.WinFormNews;
 using UnityEngine;
 using Xunit;
 
-/// <summary>DCS mode, part 2: valve openings polled from the instructor station, the opening popup and the
+/// <summary>DCS mode: valve openings polled from the instructor station, the opening popup and the
 /// wheels, the tooltip, chat, pump and lamp clicks, and the station and SQL Server calls no screen uses yet;
 /// both stand-ins started here on 127.0.0.1, the scene content from DcsScene.txt.</summary>
 public class DcsValveTests : IDisposable
