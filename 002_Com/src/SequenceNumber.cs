@@ -29,8 +29,7 @@ public class SequenceNumber : MonoBehaviour,IDeliveryDateToStage
         // so later calls recheck it. An empty list throws here.
         print(operateNumbers[index]);
 
-       // stageOperate must be an ItemStage whose result has a bool at slot 0, otherwise the cast
-       // throws.
+       // The stage's result must hold a bool at slot 0, otherwise the cast throws.
        if((bool)stageOperate.DisposeCurrentStageInformation(operateNumbers[index])[0])
        {
             Debug.Log("正确");

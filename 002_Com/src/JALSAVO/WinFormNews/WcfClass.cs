@@ -304,9 +304,8 @@ namespace JALSAVO.WinFormNews
                 HttpWebResponse response = (HttpWebResponse)request.GetResponse();
                 string strHj = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
                 response.Close();
-                string strResNew = string.Empty;
                 int iJd = strHj.LastIndexOf(':');
-                strResNew = strHj.Substring(iJd + 2);
+                string strResNew = strHj.Substring(iJd + 2);
                 strResNew = strResNew.Replace("\"}", string.Empty);
 
                 return strResNew;
